@@ -1,0 +1,7 @@
+namespace BingoParty
+{
+    public interface ITableInterface
+    {
+        void LoadTable(Table table);
+    }
+}
