@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
-using ParticleSettings;
 using System.Xml.Serialization;
 using System.Diagnostics;
 
@@ -54,13 +53,13 @@ namespace BingoParty {
             menuTimer = new Stopwatch();
 
             if ((selected == null) || (unselected == null) || (sidebar == null) || (logo == null) || (titleBackground == null)) {
-                selected = new MenuOption(asset.LoadModel((int)ModelContents.ORB), asset.LoadTexture((int)TextureContents.SELECT), Vector3.Zero, asset);
-                unselected = new MenuOption(asset.LoadModel((int)ModelContents.ORB), asset.LoadTexture((int)TextureContents.UNSELECT), Vector3.Zero, asset);
-                sidebar = new MenuOption(asset.LoadModel((int)ModelContents.SIDEBAR), asset.LoadTexture((int)TextureContents.BACKGROUND), Constants.MENU_SIDEBAR_POSITION, asset);
-                logo = new MenuOption(asset.LoadModel((int)ModelContents.ILLUSTRATION), asset.LoadTexture((int)TextureContents.LOGO_SMALL), Constants.MENU_SIDEBAR_POSITION, asset);
-                titleBackground = new MenuOption(asset.LoadModel((int)ModelContents.ORB), asset.LoadTexture((int)TextureContents.MENU_BACKGROUND), Constants.MENU_TITLE_POSITION, asset);
-                cancelButton = new MenuOption(asset.LoadModel((int)ModelContents.ORB), asset.LoadTexture((int)TextureContents.BUTTON_B), Constants.BUTTON_B_POSITION, asset);
-                cancelTextDefault = new MenuOption(asset.LoadModel((int)ModelContents.ORB), text.CreateTextOutline(defaultFont, 512, 128, 2.5f, Constants.MENU_OPTION_SIZE, " Go Back", true, Constants.MENU_FONT_COLOR, Color.Black, Vector2.Zero), Constants.BUTTON_B_POSITION, asset);
+                selected = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_MENU_SELECTED), Vector3.Zero, asset);
+                unselected = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_MENU_UNSELECTED), Vector3.Zero, asset);
+                sidebar = new MenuOption(asset.LoadModel(AssetManager.MODEL_SIDEBAR), asset.LoadTexture(AssetManager.TEXTURE_MENU_SIDEBAR), Constants.MENU_SIDEBAR_POSITION, asset);
+                logo = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_LOGO), Constants.MENU_SIDEBAR_POSITION, asset);
+                titleBackground = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_TITLE_BACKGROUND), Constants.MENU_TITLE_POSITION, asset);
+                cancelButton = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_BUTTON_B), Constants.BUTTON_B_POSITION, asset);
+                cancelTextDefault = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultFont, 512, 128, 2.5f, Constants.MENU_OPTION_SIZE, " Go Back", true, Constants.MENU_FONT_COLOR, Color.Black, Vector2.Zero), Constants.BUTTON_B_POSITION, asset);
             }
         }
 

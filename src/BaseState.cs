@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework.GamerServices;
 using System.Diagnostics;
 
 namespace BingoParty {
-    public abstract class BaseState {
+    public abstract partial class BaseState {
         protected static FontType defaultFont;
         protected static FontType defaultTitleFont;
         protected Camera camera;

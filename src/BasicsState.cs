@@ -38,13 +38,13 @@ namespace BingoParty
 
       protected override void CreateMenu()
       {
-         background = new MenuOption(asset.LoadModel(MODEL.TWOBYTWO),
-                                     asset.LoadTexture(TEXTURE.MENU_BACKGROUND),
+         background = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE),
+                                     asset.LoadTexture(AssetManager.TEXTURE_INSTRUCTIONS_BACKGROUND),
                                      Constants.INSTRUCTION_POSITION, asset);
 
          menuOption = new MenuOption[1];
 
-         menuOption[0] = new MenuOption(asset.LoadModel(MODEL.SIDEOPTION), 
+         menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                                         new Texture2D[13] {
                                        text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "1 / 13", true, Constants.MENU_FONT_COLOR),
                                              text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "2 / 13", true, Constants.MENU_FONT_COLOR),
@@ -61,7 +61,7 @@ namespace BingoParty
                                              text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "13 / 13", true, Constants.MENU_FONT_COLOR)
                                         }, Constants.INSTRUCTION_PAGE_POSITION, asset);
 
-         instructions = new MenuOption(asset.LoadModel(MODEL.TWOBYTWO),
+         instructions = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE),
           new Texture2D[13] {
                                    text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, Text.INSTRUCTIONS_1, true, Constants.MENU_FONT_COLOR),
                                                 text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, Text.INSTRUCTIONS_2, true, Constants.MENU_FONT_COLOR),
@@ -78,7 +78,7 @@ namespace BingoParty
                                                 text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, Text.INSTRUCTIONS_13, true, Constants.MENU_FONT_COLOR)
                                         }, Constants.INSTRUCTION_POSITION, asset);
 
-          menuTitle = new MenuOption(asset.LoadModel(MODEL.SIDEOPTION), 
+          menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                                           new Texture2D[13] {
                                text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f,Constants.MENU_TITLE_SIZE, Text.INSTRUCTIONS_TITLE_1, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), 
                                  text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f,Constants.MENU_TITLE_SIZE, Text.INSTRUCTIONS_TITLE_2, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), 

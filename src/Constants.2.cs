@@ -5,6 +5,9 @@ namespace BingoParty
 {
     public enum PatternList : int
     {
+        // No pattern list (games other than 75-ball)
+        NONE = -1,
+
         // Normal pattern list
         NORMAL,
 
@@ -194,6 +197,12 @@ namespace BingoParty
     {
         PUBLIC = 0,
         FRIENDS
+    }
+
+    public enum MaxGamerCount : int
+    {
+        LOCAL = 4,
+        BINGO = 31
     }
 
     public enum NSPropertyIndex : int

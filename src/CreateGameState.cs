@@ -348,7 +348,7 @@ namespace BingoParty
                 if (cardType == CardType.BALLS_75)
                     prop[4] = menuOption[4].Selected();//Cerebrum
                 else
-                    prop[4] = (int)AICerebrum.NONE;//Set Cerebrum to none
+                    prop[4] = (int)PatternList.NONE;//Set Cerebrum to none
                 //Create network session
                 NetworkSession session;
                 List<SignedInGamer> signInGamers = new List<SignedInGamer>(1);
@@ -357,24 +357,24 @@ namespace BingoParty
                 if (sessionType == NetworkSessionType.PlayerMatch)
                 {
                     //Private slots for friends only, none for public
-                    if(cardType == CardType.BALLS_75 && menuOption[5].Selected() == (int)NetworkPrivacy.FRIENDS_ONLY
-                            || cardType != CardType.BALLS_75 && menuOption[4].Selected() == (int)NetworkPrivacy.FRIENDS_ONLY)
+                    if(cardType == CardType.BALLS_75 && menuOption[5].Selected() == (int)NSAvailability.FRIENDS
+                            || cardType != CardType.BALLS_75 && menuOption[4].Selected() == (int)NSAvailability.FRIENDS)
                         session = NetworkSession.Create(
                             NetworkSessionType.PlayerMatch, signInGamers,
                             (int)MaxGamerCount.BINGO, 30, prop);
                     else
                         session = NetworkSession.Create(
                             NetworkSessionType.PlayerMatch, signInGamers,
-                            (int)MaxGamerCount.BINGO, (int)NetworkPrivacy.PUBLIC, prop);
+                            (int)MaxGamerCount.BINGO, (int)NSAvailability.PUBLIC, prop);
                 }
                 //Same as Player match, without friends settings
                 else if (sessionType == NetworkSessionType.SystemLink)
                     session = NetworkSession.Create(NetworkSessionType.SystemLink,
-                        signInGamers, (int)MaxGamerCount.BINGO, (int)NetworkPrivacy.PUBLIC, prop);
+                        signInGamers, (int)MaxGamerCount.BINGO, (int)NSAvailability.PUBLIC, prop);
                 //Create a local session
                 else
                     session = NetworkSession.Create(NetworkSessionType.Local,
-                        signInGamers, (int)MaxGamerCount.LOCAL, (int)NetworkPrivacy.PUBLIC, prop);
+                        signInGamers, (int)MaxGamerCount.LOCAL, (int)NSAvailability.PUBLIC, prop);
                 //Create action fails without networking
                 if (session != null)
                 {

@@ -40,13 +40,13 @@ namespace BingoParty
       protected override void CreateMenu()
       {
          // Model and Option Graphics
-         background = new MenuOption(asset.LoadModel(MODEL.TWOBYTWO), 
-                                     asset.LoadTexture(TEXTURE.MENU_BACKGROUND),
+         background = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), 
+                                     asset.LoadTexture(AssetManager.TEXTURE_INSTRUCTIONS_BACKGROUND),
                                      Constants.INSTRUCTION_POSITION, asset);
 
          menuOption = new MenuOption[0];
 
-         menuTitle = new MenuOption(asset.LoadModel(MODEL.SIDEOPTION), 
+         menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                                     text.CreateTextOutline( defaultTitleFont, 512, 128,
                                                                         2.5f, Constants.MENU_TITLE_SIZE, "Credits", true,
                                                                         Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),
@@ -54,8 +54,8 @@ namespace BingoParty
 
          menuOption = new MenuOption[0];
 
-         credits = new MenuOption(asset.LoadModel(MODEL.TWOBYTWO),
-                                        asset.LoadTexture(TEXTURE.CREDITS), Constants.INSTRUCTION_POSITION, asset);
+         credits = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE),
+                                        asset.LoadTexture(AssetManager.TEXTURE_CREDITS), Constants.INSTRUCTION_POSITION, asset);
 
       }
 

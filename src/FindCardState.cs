@@ -47,13 +47,18 @@ namespace BingoParty
 			menuOption[0].canSlide = true;
 		}
 		
+		protected virtual NetworkSession Join()
+		{
+			return NetworkSession.Join(session);
+		}
+
 		protected override void StateChange()
 		{
 			NetworkSession newSession = null;
 			
 			try
 			{
-				newSession = NetworkSession.Join(session);
+				newSession = Join();
 				parent.Push(new GameState(parent, newSession, (CardCount)(menuOption[0].Selected() + 1)));
 			}
 			catch (Exception error)

@@ -47,70 +47,70 @@ namespace BingoParty
             currentSpeed = -1;
 
                 speed = new MenuOption[5];
-                speed[0] = new MenuOption(asset.LoadModel(ModelOption.Avatar), asset.LoadTexture(TextureOption.Findplay), Constants.FIND_SPEED_POSITION, asset);
-                speed[1] = new MenuOption(asset.LoadModel(ModelOption.Avatar), asset.LoadTexture(TextureOption.Findslowest), Constants.FIND_SPEED_POSITION, asset);
-                speed[2] = new MenuOption(asset.LoadModel(ModelOption.Avatar), asset.LoadTexture(TextureOption.Findslow), Constants.FIND_SPEED_POSITION, asset);
-                speed[3] = new MenuOption(asset.LoadModel(ModelOption.Avatar), asset.LoadTexture(TextureOption.Findfast), Constants.FIND_SPEED_POSITION, asset);
-                speed[4] = new MenuOption(asset.LoadModel(ModelOption.Avatar), asset.LoadTexture(TextureOption.Findfastest), Constants.FIND_SPEED_POSITION, asset);
-                speedText = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateTextOutline(defaultFont, 512,
+                speed[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_SPEED_1), Constants.FIND_SPEED_POSITION, asset);
+                speed[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_SPEED_2), Constants.FIND_SPEED_POSITION, asset);
+                speed[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_SPEED_3), Constants.FIND_SPEED_POSITION, asset);
+                speed[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_SPEED_4), Constants.FIND_SPEED_POSITION, asset);
+                speed[4] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_SPEED_5), Constants.FIND_SPEED_POSITION, asset);
+                speedText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultFont, 512,
                     128, 2.5f, Constants.MENU_OPTION_SIZE, "Speed", true, Constants.MENU_FONT_COLOR, Color.Black, Vector2.Zero), Constants.FIND_SPEED_POSITION, asset);
             currentAtmosphere = -1;
                 atmosphere = new MenuOption[3];
-                atmosphere[0] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                atmosphere[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Casual", true, Constants.MENU_FONT_COLOR), Constants.FIND_ATMOSPHERE_POSITION, asset);
-                atmosphere[1] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                atmosphere[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Relaxed", true, Constants.MENU_FONT_COLOR), Constants.FIND_ATMOSPHERE_POSITION, asset);
-                atmosphere[2] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                atmosphere[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Strict", true, Constants.MENU_FONT_COLOR), Constants.FIND_ATMOSPHERE_POSITION, asset);
             currentPattern = -1;
                 pattern = new MenuOption[3];
-                pattern[0] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                pattern[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Normal Patterns", true, Constants.MENU_FONT_COLOR), Constants.FIND_PATTERN_POSITION, asset);
-                pattern[1] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                pattern[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Adv. Patterns", true, Constants.MENU_FONT_COLOR), Constants.FIND_PATTERN_POSITION, asset);
-                pattern[2] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                pattern[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "All Patterns", true, Constants.MENU_FONT_COLOR), Constants.FIND_PATTERN_POSITION, asset);
             currentCard = -1;
                 card = new MenuOption[4];
-                card[0] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                card[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Rat (30 Ball)", true, Constants.MENU_FONT_COLOR), Constants.FIND_CARD_POSITION, asset);
-                card[1] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                card[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Bingo (75 Ball)", true, Constants.MENU_FONT_COLOR), Constants.FIND_CARD_POSITION, asset);
-                card[2] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                card[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Fire (80 Ball)", true, Constants.MENU_FONT_COLOR), Constants.FIND_CARD_POSITION, asset);
-                card[3] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                card[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "House (90 Ball)", true, Constants.MENU_FONT_COLOR), Constants.FIND_CARD_POSITION, asset);
             currentCaller = -1;
                 caller = new MenuOption[4];
-                caller[0] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                caller[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Male Caller", true, Constants.MENU_FONT_COLOR), Constants.FIND_CALLER_POSITION, asset);
-                caller[1] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                caller[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Female Caller", true, Constants.MENU_FONT_COLOR), Constants.FIND_CALLER_POSITION, asset);
-                caller[2] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                caller[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "Robot Caller", true, Constants.MENU_FONT_COLOR), Constants.FIND_CALLER_POSITION, asset);
-                caller[3] = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateText(defaultFont, 512,
+                caller[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512,
                     128, Constants.MENU_OPTION_SIZE, "No Caller", true, Constants.MENU_FONT_COLOR), Constants.FIND_CALLER_POSITION, asset);
-            count = new MenuOption(asset.LoadModel(ModelOption.Avatar), Constants.FIND_COUNT_POSITION, asset);
+            count = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.FIND_COUNT_POSITION, asset);
 
             if (sessionType == NetworkSessionType.PlayerMatch)
             {
-                menuTitle = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateTextOutline(defaultTitleFont, 512,
+                menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512,
                     128, 2.5f, Constants.MENU_TITLE_SIZE, "Live Game", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.MENU_TITLE_POSITION, asset);
             }
             else
             {
-                menuTitle = new MenuOption(asset.LoadModel(ModelOption.Avatar), text.CreateTextOutline(defaultTitleFont, 512,
+                menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512,
                     128, 2.5f, Constants.MENU_TITLE_SIZE, "Link Game", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.MENU_TITLE_POSITION, asset);
             }
 
             menuOption = new MenuOption[6];
-                menuOption[0] = new MenuOption(asset.LoadModel(ModelOption.Avatar), Constants.MENU_POSITION[0], asset);
-                menuOption[1] = new MenuOption(asset.LoadModel(ModelOption.Avatar), Constants.MENU_POSITION[1], asset);
-                menuOption[2] = new MenuOption(asset.LoadModel(ModelOption.Avatar), Constants.MENU_POSITION[2], asset);
-                menuOption[3] = new MenuOption(asset.LoadModel(ModelOption.Avatar), Constants.MENU_POSITION[3], asset);
-                menuOption[4] = new MenuOption(asset.LoadModel(ModelOption.Avatar), Constants.MENU_POSITION[4], asset);
-                menuOption[5] = new MenuOption(asset.LoadModel(ModelOption.Avatar), Constants.MENU_POSITION[5], asset);
-            menuSidebar = new MenuOption(asset.LoadModel(ModelOption.Parlor), text.CreateText(defaultFont, 768, 768,
+                menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[0], asset);
+                menuOption[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[1], asset);
+                menuOption[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[2], asset);
+                menuOption[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[3], asset);
+                menuOption[4] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[4], asset);
+                menuOption[5] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[5], asset);
+            menuSidebar = new MenuOption(asset.LoadModel(AssetManager.MODEL_SIDEBAR), text.CreateText(defaultFont, 768, 768,
                 Constants.MENU_OPTION_SIZE, "Searching...", true, Constants.MENU_FONT_COLOR), Constants.MENU_SIDEBAR_POSITION, asset);
 
             currentMenu = 0;

@@ -49,13 +49,13 @@ namespace BingoParty
       protected override void CreateMenu()
       {
          // Title Graphics
-         menuTitle = new MenuOption(asset.LoadModel(MODEL.SIDEOPTION),
+         menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                     text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f,
                                                 Constants.MENU_TITLE_SIZE, "Game Type", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),
                                                 Constants.MENU_TITLE_POSITION, asset);
 
          // Sidebar Graphics
-         menuSidebar = new MenuOption(asset.LoadModel(MODEL.BINGORACK), new Texture2D[4] {
+         menuSidebar = new MenuOption(asset.LoadModel(AssetManager.MODEL_SIDEBAR), new Texture2D[4] {
                                             text.CreateText(defaultFont, 768, 768,
                                                     Constants.MENU_SIDEBAR_FONT_SIZE, Text.GAME_30, true, Constants.MENU_FONT_COLOR),
                                             text.CreateText(defaultFont, 768, 768,
@@ -68,16 +68,16 @@ namespace BingoParty
 
          // Model and Option Graphics
          menuOption = new MenuOption[4];
-         menuOption[0] = new MenuOption(asset.LoadModel(MODEL.SIDEOPTION), 
+         menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                                         text.CreateText(defaultFont, 512, 128,
                                                 Constants.MENU_OPTION_SIZE, "\"Rat\"", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[0], asset);
-         menuOption[1] = new MenuOption(asset.LoadModel(MODEL.SIDEOPTION), 
+         menuOption[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                                         text.CreateText(defaultFont, 512, 128,
                                                 Constants.MENU_OPTION_SIZE, "\"Bingo\"", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[1], asset);
-         menuOption[2] = new MenuOption(asset.LoadModel(MODEL.SIDEOPTION), 
+         menuOption[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                                         text.CreateText(defaultFont, 512, 128,
                                                 Constants.MENU_OPTION_SIZE, "\"Fire\"", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[2], asset);
-         menuOption[3] = new MenuOption(asset.LoadModel(MODEL.SIDEOPTION), 
+         menuOption[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                                         text.CreateText(defaultFont, 512, 128,
                                                 Constants.MENU_OPTION_SIZE, "\"House\"", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[3], asset);
 

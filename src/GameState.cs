@@ -1359,7 +1359,7 @@ namespace BingoParty
             audio.PlaySound("mark");
             if (type != CardType.BALLS_90)
             {
-                if (currentAtmosphere == Atmosphere.STRICT)
+                if (currentAtmosphere == Atmosphere.CASUAL)
                 {
                     card[currentCard].MarkSpotIfCalled(currentCard, currentX, currentY, currentPattern);
                 }
@@ -1370,7 +1370,7 @@ namespace BingoParty
             }
             else
             {
-                if (currentAtmosphere == Atmosphere.STRICT)
+                if (currentAtmosphere == Atmosphere.CASUAL)
                 {
                     card[0].MarkSpotIfCalled(currentCard, currentX, currentY, currentPattern);
                 }

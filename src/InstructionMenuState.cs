@@ -16,7 +16,7 @@ namespace BingoParty
         protected override void CreateMenu()
         {
             menuTitle = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION), 
+                asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateTextOutline(
                     defaultTitleFont, 
                     512, 
@@ -31,7 +31,7 @@ namespace BingoParty
                 Constants.MENU_TITLE_POSITION, asset);
 
             menuSidebar = new MenuOption(
-                asset.LoadModel(ModelID.MENU_SIDEBAR), 
+                asset.LoadModel(AssetManager.MODEL_SIDEBAR), 
                 new Texture2D[] { 
                     text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.HELP_TUTORIAL, true, Constants.MENU_FONT_COLOR), 
                     text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.HELP_CONTROLS, true, Constants.MENU_FONT_COLOR), 
@@ -42,23 +42,23 @@ namespace BingoParty
 
             menuOption = new MenuOption[5];
             menuOption[0] = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION), 
+                asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Tutorial", true, Constants.MENU_FONT_COLOR), 
                 Constants.MENU_POSITION[0], asset);
             menuOption[1] = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION), 
+                asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Controls", true, Constants.MENU_FONT_COLOR), 
                 Constants.MENU_POSITION[1], asset);
             menuOption[2] = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION), 
+                asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Basics", true, Constants.MENU_FONT_COLOR), 
                 Constants.MENU_POSITION[2], asset);
             menuOption[3] = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION), 
+                asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Bingo Rules", true, Constants.MENU_FONT_COLOR), 
                 Constants.MENU_POSITION[3], asset);
             menuOption[4] = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION), 
+                asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Credits", true, Constants.MENU_FONT_COLOR), 
                 Constants.MENU_POSITION[4], asset);
         }

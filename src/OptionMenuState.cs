@@ -22,7 +22,7 @@ namespace BingoParty
         protected override void CreateMenu()
         {
             menuTitle = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 text.CreateTextOutline(
                     defaultTitleFont,
                     512,
@@ -36,7 +36,7 @@ namespace BingoParty
                     Vector2.Zero),
                 Constants.MENU_TITLE_POSITION, asset);
 
-            menuSidebar = new MenuOption(asset.LoadModel(ModelID.MENU_SIDEBAR), new Texture2D[] { 
+            menuSidebar = new MenuOption(asset.LoadModel(AssetManager.MODEL_SIDEBAR), new Texture2D[] { 
                     text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.OPTION_MARK, true, Constants.MENU_FONT_COLOR), 
                     text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.OPTION_COLOR, true, Constants.MENU_FONT_COLOR), 
                     text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.OPTION_TABLE, true, Constants.MENU_FONT_COLOR), 
@@ -55,7 +55,7 @@ namespace BingoParty
             }
 
             //set menu texture and slidable
-            menuOption[0] = new MenuOption(asset.LoadModel(ModelID.MENU_OPTION), markStrings, Constants.MENU_POSITION[0], asset);
+            menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), markStrings, Constants.MENU_POSITION[0], asset);
             menuOption[0].canSlide = true;
             menuOption[0].SetSelected((int)profile.GetCurrentMark().type);
 
@@ -66,7 +66,7 @@ namespace BingoParty
                 colorStrings[x] = text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "< " + colors[x].String() + " >", true, Constants.MENU_FONT_COLOR);
             }
 
-            menuOption[1] = new MenuOption(asset.LoadModel(ModelID.MENU_OPTION), colorStrings, Constants.MENU_POSITION[1], asset);
+            menuOption[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), colorStrings, Constants.MENU_POSITION[1], asset);
             menuOption[1].canSlide = true;
             menuOption[1].SetSelected((int)profile.GetCurrentInkColor());
 
@@ -77,7 +77,7 @@ namespace BingoParty
                 tableStrings[x] = text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "< " + tables[x].String() + " >", true, Constants.MENU_FONT_COLOR);
             }
 
-            menuOption[2] = new MenuOption(asset.LoadModel(ModelID.MENU_OPTION), tableStrings, Constants.MENU_POSITION[2], asset);
+            menuOption[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), tableStrings, Constants.MENU_POSITION[2], asset);
             menuOption[2].canSlide = true;
             menuOption[2].SetSelected((int)profile.GetCurrentTable());
 
@@ -88,11 +88,11 @@ namespace BingoParty
                 particleStrings[x] = text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "< " + frames[x].String() + " >", true, Constants.MENU_FONT_COLOR);
             }
 
-            menuOption[3] = new MenuOption(asset.LoadModel(ModelID.MENU_OPTION), particleStrings, Constants.MENU_POSITION[3], asset);
+            menuOption[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), particleStrings, Constants.MENU_POSITION[3], asset);
             menuOption[3].canSlide = true;
             menuOption[3].SetSelected((int)profile.GetCurrentFrame());
 
-            menuOption[4] = new MenuOption(asset.LoadModel(ModelID.MENU_OPTION), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Save & Exit", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[4], asset);
+            menuOption[4] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Save & Exit", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[4], asset);
         }
 
         public override void Draw()

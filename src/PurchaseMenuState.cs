@@ -29,7 +29,7 @@ namespace BingoParty
         protected override void CreateMenu()
         {
             menuTitle = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION), 
+                asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateTextOutline(
                     defaultTitleFont, 
                     512,
@@ -45,15 +45,15 @@ namespace BingoParty
 
             menuOption = new MenuOption[2];
             menuOption[0] = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION), 
+                asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Purchase", true, Constants.MENU_FONT_COLOR), 
                 Constants.MENU_POSITION[0], asset);
             menuOption[1] = new MenuOption(
-                asset.LoadModel(ModelID.MENU_OPTION), 
+                asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Exit", true, Constants.MENU_FONT_COLOR), 
                 Constants.MENU_POSITION[1], asset);
 
-            menuSidebar = new MenuOption(asset.LoadModel(ModelID.MENU_SIDEBAR), new Texture2D[] { 
+            menuSidebar = new MenuOption(asset.LoadModel(AssetManager.MODEL_SIDEBAR), new Texture2D[] { 
                 text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.PURCHASE_1, true, Constants.MENU_FONT_COLOR), 
                 text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.PURCHASE_2, true, Constants.MENU_FONT_COLOR) }, Constants.MENU_SIDEBAR_POSITION, asset);
         }

@@ -44,9 +44,9 @@ namespace BingoParty
                 current = new TextureModel[91];
                 for (int x = 0; x < 91; x++)
                 {
-                    textures[x] = new TextureModel(projMatrix, asset.LoadModel(ModelID.BOARD_TEXT), asset.LoadSpotTexture(x + 1, Color.Yellow));
-                    last[x] = new TextureModel(projMatrix, asset.LoadModel(ModelID.BOARD_TEXT), asset.LoadSpotTexture(x + 1, Color.Red));
-                    current[x] = new TextureModel(projMatrix, asset.LoadModel(ModelID.BOARD_TEXT), asset.LoadSpotTexture(x + 1, Color.Blue));
+                    textures[x] = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadSpotTexture(x + 1, Color.Yellow));
+                    last[x] = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadSpotTexture(x + 1, Color.Red));
+                    current[x] = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadSpotTexture(x + 1, Color.Blue));
                 }
             }
 

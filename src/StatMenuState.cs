@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
-using ParticleSettings;
 using System.Xml.Serialization;
 
 namespace BingoParty {
@@ -26,16 +25,16 @@ namespace BingoParty {
         }
 
         protected override void CreateMenu() {
-            background = new MenuOption(asset.LoadModel((int)ModelContents.ILLUSTRATION), asset.LoadTexture((int)TextureContents.BOARD), Constants.INSTRUCTION_POSITION, asset);
+            background = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_INSTRUCTIONS_BACKGROUND), Constants.INSTRUCTION_POSITION, asset);
 
             menuOption = new MenuOption[0];
 
-            statText = new MenuOption(asset.LoadModel((int)ModelContents.ILLUSTRATION), text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, "\nRat:\nBingo:\nFire:\nHouse:\nMiscalls:\nFireballs:\nCards Played:", false, Constants.MENU_FONT_COLOR), Constants.STAT_TEXT_POSITION, asset);
+            statText = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, "\nRat:\nBingo:\nFire:\nHouse:\nMiscalls:\nFireballs:\nCards Played:", false, Constants.MENU_FONT_COLOR), Constants.STAT_TEXT_POSITION, asset);
 
-            statWon = new MenuOption(asset.LoadModel((int)ModelContents.ILLUSTRATION), text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, "Won\n" + profile.GetProfileStat(StatType.GAMES_WON_30) + "\n" + profile.GetProfileStat(StatType.GAMES_WON_75) + "\n" + profile.GetProfileStat(StatType.GAMES_WON_80) + "\n" + profile.GetProfileStat(StatType.GAMES_WON_90) + "\n\n\n", false, Constants.MENU_FONT_COLOR, new Vector2(0.0f, 2.5f)), Constants.STAT_WON_POSITION, asset);
-            statPlayed = new MenuOption(asset.LoadModel((int)ModelContents.ILLUSTRATION), text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, "/ Played\n/ " + profile.GetProfileStat(StatType.GAMES_PLAYED_30) + "\n/ " + profile.GetProfileStat(StatType.GAMES_PLAYED_75) + "\n/ " + profile.GetProfileStat(StatType.GAMES_PLAYED_80) + "\n/ " + profile.GetProfileStat(StatType.GAMES_PLAYED_90) + "\n" + profile.GetProfileStat(StatType.GAMES_MISCALLED) + "\n" + profile.GetProfileStat(StatType.FIREBALLS) + "\n" + profile.GetProfileStat(StatType.CARDS_PLAYED), false, Constants.MENU_FONT_COLOR), Constants.STAT_PLAYED_POSITION, asset);
+            statWon = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, "Won\n" + profile.GetProfileStat(StatType.GAMES_WON_30) + "\n" + profile.GetProfileStat(StatType.GAMES_WON_75) + "\n" + profile.GetProfileStat(StatType.GAMES_WON_80) + "\n" + profile.GetProfileStat(StatType.GAMES_WON_90) + "\n\n\n", false, Constants.MENU_FONT_COLOR, new Vector2(0.0f, 2.5f)), Constants.STAT_WON_POSITION, asset);
+            statPlayed = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, "/ Played\n/ " + profile.GetProfileStat(StatType.GAMES_PLAYED_30) + "\n/ " + profile.GetProfileStat(StatType.GAMES_PLAYED_75) + "\n/ " + profile.GetProfileStat(StatType.GAMES_PLAYED_80) + "\n/ " + profile.GetProfileStat(StatType.GAMES_PLAYED_90) + "\n" + profile.GetProfileStat(StatType.GAMES_MISCALLED) + "\n" + profile.GetProfileStat(StatType.FIREBALLS) + "\n" + profile.GetProfileStat(StatType.CARDS_PLAYED), false, Constants.MENU_FONT_COLOR), Constants.STAT_PLAYED_POSITION, asset);
 
-            menuTitle = new MenuOption(asset.LoadModel((int)ModelContents.ORB), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "Player Stats", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.MENU_TITLE_POSITION, asset);
+            menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "Player Stats", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.MENU_TITLE_POSITION, asset);
     
         }
 

@@ -65,7 +65,7 @@ namespace BingoParty
         public static string RULES_2 = "To match a pattern, each\nspot on a card that is part of\nthe pattern must be called\nand then marked.";
         public static string RULES_3 = "Bingo Party includes four\ndifferent types of bingo\ngames. Each follow the\nnormal rules of bingo, but\nhave different sized cards.";
         public static string RULES_4 = "Rat bingo is played on a\n3x3 card. Balls are numbered\nbetween 1 and 30";
-        public static string RULES_5 = "Regular bingo is played on a\n5x5 card. Balls are numbered\nbetween 1 and 30";
+        public static string RULES_5 = "Regular bingo is played on a\n5x5 card. Balls are numbered\nbetween 1 and 75";
         public static string RULES_6 = "Fire bingo is played on a\n4x4 card. Balls are numbered\nbetween 1 and 80";
         public static string RULES_7 = "House bingo is played on a\nset of 6 9x3 cards. The 6\ncards contain the numbers\n1-90 once, 5 numbers per\nline.";
 

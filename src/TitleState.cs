@@ -22,7 +22,7 @@ namespace BingoParty {
 
             SetPresence(GamerPresenceMode.GameplayTitleScreen);
 
-            menuOption = new MenuOption(asset.LoadModel((int)ModelContents.ILLUSTRATION), asset.LoadTexture((int)TextureContents.LOGO), Constants.INSTRUCTION_POSITION, asset);
+            menuOption = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_LOGO), Constants.INSTRUCTION_POSITION, asset);
         }
 
         public override void Draw() {
