@@ -482,7 +482,7 @@ namespace Microsoft.Xna.Framework.Graphics
         public EffectTechnique CurrentTechnique { get; set; }
 
         /// <summary>A copy with its own parameters holding the same values.</summary>
-        public virtual Effect Clone(GraphicsDevice device)
+        public Effect Clone(GraphicsDevice device)
         {
             Effect copy = new Effect(device);
             foreach (EffectParameter p in Parameters) copy.Parameters[p.Name].Value = p.Value;

@@ -107,7 +107,7 @@ namespace BingoParty.Tests
         /// <summary>True once the game has asked to quit.</summary>
         public bool Exited
         {
-            get { return (bool)typeof(Game).GetField("exitRequested", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game); }
+            get { return Game.ExitRequested; }
         }
 
         /// <summary>Sets the stand-in's marketplace answer, as only a test may: true is the full game.</summary>
