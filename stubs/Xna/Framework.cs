@@ -23,10 +23,6 @@ namespace Microsoft.Xna.Framework
 
     public class GameTime
     {
-        public GameTime()
-        {
-        }
-
         internal GameTime(TimeSpan elapsedGameTime)
         {
             ElapsedGameTime = elapsedGameTime;

@@ -44,11 +44,6 @@ namespace Microsoft.Xna.Framework
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.X + b.X, a.Y + b.Y); }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.X / d, a.Y / d); }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + "}";
-        }
     }
 
     public struct Vector3
@@ -81,11 +76,6 @@ namespace Microsoft.Xna.Framework
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.X / d, a.Y / d, a.Z / d); }
 
         internal Num.Vector3 ToNumerics() { return new Num.Vector3(X, Y, Z); }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + " Z:" + Z + "}";
-        }
     }
 
     public struct Vector4
@@ -101,11 +91,6 @@ namespace Microsoft.Xna.Framework
             Y = y;
             Z = z;
             W = w;
-        }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + " Z:" + Z + " W:" + W + "}";
         }
     }
 
@@ -147,11 +132,6 @@ namespace Microsoft.Xna.Framework
         internal Num.Quaternion ToNumerics() { return new Num.Quaternion(X, Y, Z, W); }
 
         static Quaternion From(Num.Quaternion q) { return new Quaternion(q.X, q.Y, q.Z, q.W); }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + " Z:" + Z + " W:" + W + "}";
-        }
     }
 
     /// <summary>Row-vector matrix (translation in M41..M43), as in XNA.</summary>
