@@ -90,6 +90,7 @@ namespace BingoParty
             }
 
             batch.End();
+            batch.Dispose();
 
             Game.GraphicsDevice.DepthStencilBuffer = oldDepthStencil;
             Game.GraphicsDevice.SetRenderTarget(0, oldRenderTarget as RenderTarget2D);
@@ -128,6 +129,7 @@ namespace BingoParty
             }
 
             batch.End();
+            batch.Dispose();
 
             Game.GraphicsDevice.DepthStencilBuffer = oldDepthStencil;
             Game.GraphicsDevice.SetRenderTarget(0, oldRenderTarget as RenderTarget2D);
@@ -184,6 +186,7 @@ namespace BingoParty
             }
 
             batch.End();
+            batch.Dispose();
 
             Game.GraphicsDevice.DepthStencilBuffer = oldDepthStencil;
             Game.GraphicsDevice.SetRenderTarget(0, oldRenderTarget as RenderTarget2D);

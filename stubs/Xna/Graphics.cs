@@ -322,7 +322,7 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public class SpriteBatch
+    public class SpriteBatch : IDisposable
     {
         public SpriteBatch(GraphicsDevice graphicsDevice)
         {
@@ -350,6 +350,11 @@ namespace Microsoft.Xna.Framework.Graphics
         }
 
         public void End()
+        {
+        }
+
+        /// <summary>The batch holds no device resources here.</summary>
+        public void Dispose()
         {
         }
     }
