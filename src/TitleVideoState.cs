@@ -59,6 +59,7 @@ namespace BingoParty {
 
             if (timer.ElapsedMilliseconds >= 3000) {
                 timer.Stop();
+                player.Stop();
                 parent.Push(new SelectState(parent));
             }
         }
@@ -80,6 +81,7 @@ namespace BingoParty {
                     (currentGamepadState.IsButtonDown(Buttons.RightStick) && lastGamepadState.IsButtonUp(Buttons.RightStick)) ||
                     (currentGamepadState.IsButtonDown(Buttons.RightTrigger) && lastGamepadState.IsButtonUp(Buttons.RightTrigger))) {
                         audio.PlaySound("select");
+                        player.Stop();
                         parent.Push(new SelectState(parent));
                         return;
                 }

@@ -1,6 +1,6 @@
 // Stand-in for XNA Framework 3.1: video. The game's video is not here: a Video is a zero-length
 // placeholder, and VideoPlayer plays it without showing anything (PlayPosition stays zero,
-// GetTexture returns null).
+// GetTexture returns null; Stop ends nothing).
 using System;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -19,6 +19,10 @@ namespace Microsoft.Xna.Framework.Media
         public TimeSpan PlayPosition { get { return TimeSpan.Zero; } }
 
         public void Play(Video video)
+        {
+        }
+
+        public void Stop()
         {
         }
 
