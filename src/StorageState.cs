@@ -162,8 +162,7 @@ namespace BingoParty
                                             MessageBoxIcon.Alert,
                                             new AsyncCallback(GuestAbort), null);
                }
-
-               if (!Guide.IsVisible)
+               else if (!Guide.IsVisible)
                {
                   load = false;
 
