@@ -198,8 +198,9 @@ namespace BingoParty
             {
                 if (parentState.gamers.TryGetValue(tableID[currentMenu][i], out gamer))
                 {
+                    // Slots are filled in the order the gamers are found, as Draw shows them.
+                    int index = gamers.Count;
                     gamers.Add(gamer);
-                    int index = i;
                     try
                     {
                         gamer.BeginGetProfile(result =>
@@ -210,7 +211,7 @@ namespace BingoParty
                     }
                     catch (InvalidOperationException) { }
 
-                    names[i].Texture = text.CreateText(defaultFont, 512, 128, 
+                    names[index].Texture = text.CreateText(defaultFont, 512, 128, 
                                                        Constants.MENU_OPTION_SIZE, gamer.Gamertag, true, 
                                                        Constants.MENU_FONT_COLOR);
                 }
