@@ -123,9 +123,9 @@ namespace BingoParty
         /// <param name="z">Rotation around z-axis</param>
         public bool rotate(float x, float y, float z)
         {
-            //apply rotation
+            //apply rotation; in orbit mode the view turns the world, so the turn is reversed
             if (orbitMode)
-                rotation = - Quaternion.CreateFromYawPitchRoll(y, x, z) * rotation;
+                rotation = Quaternion.CreateFromYawPitchRoll(-y, -x, -z) * rotation;
             else
                 rotation = Quaternion.CreateFromYawPitchRoll(y, x, z) * rotation;
 
