@@ -173,9 +173,9 @@ namespace BingoParty {
             Matrix rotateTransform;
 
             if (!rotateOut) {
-                rotateTransform = Matrix.CreateRotationX((float)Math.PI / 2.0f - MathHelper.ToRadians(((float)menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 90.0f));
+                rotateTransform = Matrix.CreateRotationX((float)Math.PI / 2.0f - MathHelper.ToRadians((menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 90.0f));
             } else {
-                rotateTransform = Matrix.CreateRotationX(-MathHelper.ToRadians(((float)menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 120.0f));
+                rotateTransform = Matrix.CreateRotationX(-MathHelper.ToRadians((menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 120.0f));
             }
 
             // Draw the currently selected menu option

@@ -195,18 +195,18 @@ namespace BingoParty
             {
                 for (int y = 0; y < height; y++)
                 {
-                    emptySpot.Draw(ref viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.SPOT_LAYER, (float)x * 7.5f), scale);
+                    emptySpot.Draw(ref viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.SPOT_LAYER, x * 7.5f), scale);
                     if (subCard == id && y == spotX && x == spotY)
                     {
-                        cursor.Draw(viewMatrix, position + offset + new Vector3((float)spotX * 7.5f, Constants.CURSOR_LAYER, (float)spotY * 7.5f));
+                        cursor.Draw(viewMatrix, position + offset + new Vector3(spotX * 7.5f, Constants.CURSOR_LAYER, spotY * 7.5f));
                     }
                     if ((showPattern != null && showPattern.spots[x * width + y]) || showPattern == null)
                     {
-                        textures[spots[y * width + x] - 1].Draw(ref viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.SPOT_TEXT_LAYER, (float)x * 7.5f), 1.0f);
+                        textures[spots[y * width + x] - 1].Draw(ref viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.SPOT_TEXT_LAYER, x * 7.5f), 1.0f);
                     }
                     if (marks[y * width + x])
                     {
-                        mark.Draw(viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.MARK_LAYER, (float)x * 7.5f));
+                        mark.Draw(viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.MARK_LAYER, x * 7.5f));
                     }
                 }
             }
@@ -227,25 +227,25 @@ namespace BingoParty
             {
                 for (int y = 0; y < height; y++)
                 {
-                    emptySpot.Draw(ref viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.SPOT_LAYER, (float)x * 7.5f), scale);
+                    emptySpot.Draw(ref viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.SPOT_LAYER, x * 7.5f), scale);
                     if (subCard == id && y == spotX && x == spotY)
                     {
-                        cursor.Draw(viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.CURSOR_LAYER, (float)x * 7.5f));
+                        cursor.Draw(viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.CURSOR_LAYER, x * 7.5f));
                     }
                     if ((showPattern != null && showPattern.spots[x * width + y]) || showPattern == null)
                     {
                         if (spots[y * width + x] == free)
                         {
-                            freeSpot.Draw(ref viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.SPOT_TEXT_LAYER, (float)x * 7.5f), 1.0f);
+                            freeSpot.Draw(ref viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.SPOT_TEXT_LAYER, x * 7.5f), 1.0f);
                         }
                         else
                         {
-                            textures[spots[y * width + x] - 1].Draw(ref viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.SPOT_TEXT_LAYER, (float)x * 7.5f), 1.0f);
+                            textures[spots[y * width + x] - 1].Draw(ref viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.SPOT_TEXT_LAYER, x * 7.5f), 1.0f);
                         }
                     }
                     if (marks[y * width + x])
                     {
-                        mark.Draw(viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.MARK_LAYER, (float)x * 7.5f));
+                        mark.Draw(viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.MARK_LAYER, x * 7.5f));
                     }
                 }
             }
@@ -265,18 +265,18 @@ namespace BingoParty
             {
                 for (int y = 0; y < height; y++)
                 {
-                    emptySpot.Draw(ref viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.SPOT_LAYER, (float)x * 7.5f), scale);
+                    emptySpot.Draw(ref viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.SPOT_LAYER, x * 7.5f), scale);
                     if (subCard == id && y == spotX && x == spotY)
                     {
-                        cursor.Draw(viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.CURSOR_LAYER, (float)x * 7.5f));
+                        cursor.Draw(viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.CURSOR_LAYER, x * 7.5f));
                     }
                     if ((showPattern != null && showPattern.spots[x * width + y]) || showPattern == null)
                     {
-                        textures[spots[y * width + x] - 1].Draw(ref viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.SPOT_TEXT_LAYER, (float)x * 7.5f), 1.0f);
+                        textures[spots[y * width + x] - 1].Draw(ref viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.SPOT_TEXT_LAYER, x * 7.5f), 1.0f);
                     }
                     if (marks[y * width + x])
                     {
-                        mark.Draw(viewMatrix, position + offset + new Vector3((float)y * 7.5f, Constants.MARK_LAYER, (float)x * 7.5f));
+                        mark.Draw(viewMatrix, position + offset + new Vector3(y * 7.5f, Constants.MARK_LAYER, x * 7.5f));
                     }
                 }
             }
@@ -301,9 +301,9 @@ namespace BingoParty
                 {
                     //Scale the spot image depending on what card we are rendering
                     if (j / 3 % 6 == subCard)
-                        emptySpot.Draw(ref viewMatrix, Constants.CARD_POSITION_90[j / 3 % 6] + offset + new Vector3((float)i * 7.5f, Constants.SPOT_LAYER, (float)(j % 3) * 7.5f), 1.0f);
+                        emptySpot.Draw(ref viewMatrix, Constants.CARD_POSITION_90[j / 3 % 6] + offset + new Vector3(i * 7.5f, Constants.SPOT_LAYER, (j % 3) * 7.5f), 1.0f);
                     else
-                        emptySpot.Draw(ref viewMatrix, Constants.CARD_POSITION_90[j / 3 % 6] + offset + new Vector3((float)i * 7.5f, Constants.SPOT_LAYER, (float)(j % 3) * 7.5f), 0.5f);
+                        emptySpot.Draw(ref viewMatrix, Constants.CARD_POSITION_90[j / 3 % 6] + offset + new Vector3(i * 7.5f, Constants.SPOT_LAYER, (j % 3) * 7.5f), 0.5f);
                 }
             }
 
@@ -314,15 +314,15 @@ namespace BingoParty
                 {
                     if ((subCard == z / 3 % 6) && (i % width == spotX) && (z % 3 == spotY))
                     {
-                        cursor.Draw(viewMatrix, Constants.CARD_POSITION_90[z / 3 % 6] + offset + new Vector3((float)i * 7.5f, Constants.CURSOR_LAYER, (float)(z % 3) * 7.5f));
+                        cursor.Draw(viewMatrix, Constants.CARD_POSITION_90[z / 3 % 6] + offset + new Vector3(i * 7.5f, Constants.CURSOR_LAYER, (z % 3) * 7.5f));
                     }
                     if (spots[i * height + z] != 0)
                     {
-                        textures[spots[i * height + z] - 1].Draw(ref viewMatrix, Constants.CARD_POSITION_90[z / 3 % 6] + offset + new Vector3((float)i * 7.5f, Constants.SPOT_TEXT_LAYER, (float)(z % 3) * 7.5f), 1.0f);
+                        textures[spots[i * height + z] - 1].Draw(ref viewMatrix, Constants.CARD_POSITION_90[z / 3 % 6] + offset + new Vector3(i * 7.5f, Constants.SPOT_TEXT_LAYER, (z % 3) * 7.5f), 1.0f);
                     }
                     if (marks[i * height + z])
                     {
-                        mark.Draw(viewMatrix, Constants.CARD_POSITION_90[z / 3 % 6] + offset + new Vector3((float)i * 7.5f, Constants.MARK_LAYER, (float)(z % 3) * 7.5f));
+                        mark.Draw(viewMatrix, Constants.CARD_POSITION_90[z / 3 % 6] + offset + new Vector3(i * 7.5f, Constants.MARK_LAYER, (z % 3) * 7.5f));
                     }
                 }
             }
@@ -365,7 +365,7 @@ namespace BingoParty
         {
             number = seed;
             //Number of squares
-            Random rand = new Random((int)seed);
+            Random rand = new Random(seed);
             bool repeat = false;
             int offset = 0;
             for (int y = 0; y < height; y++)
@@ -408,7 +408,7 @@ namespace BingoParty
             number = seed;
             //Number of squares
 
-            Random rand = new Random((int)seed);
+            Random rand = new Random(seed);
             int offset = 0;
             int col = 0;
 

@@ -205,11 +205,11 @@ namespace BingoParty
             Matrix unitMatrix;
             if (!rotateOut)
             {
-                unitMatrix = Matrix.CreateRotationX(MathHelper.PiOver2 - MathHelper.ToRadians(((float)menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 90.0f));
+                unitMatrix = Matrix.CreateRotationX(MathHelper.PiOver2 - MathHelper.ToRadians((menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 90.0f));
             }
             else
             {
-                unitMatrix = Matrix.CreateRotationX(0.0f - MathHelper.ToRadians(((float)menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 120.0f));
+                unitMatrix = Matrix.CreateRotationX(0.0f - MathHelper.ToRadians((menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 120.0f));
             }
 
             for (int x = minMenu; x <= maxMenu; x++)
@@ -298,11 +298,11 @@ namespace BingoParty
                     Parlor.GetParlorName((ParlorName)sessions[x].SessionProperties[7].Value)), true, Constants.MENU_FONT_COLOR);
             }
 
-            currentCard = (int)sessions[currentMenu].SessionProperties[0].Value;
-            currentSpeed = speed.Length - (int)sessions[currentMenu].SessionProperties[3].Value - 1;
-            currentAtmosphere = (int)sessions[currentMenu].SessionProperties[1].Value;
-            currentPattern = (int)sessions[currentMenu].SessionProperties[4].Value;
-            currentCaller = (int)sessions[currentMenu].SessionProperties[2].Value;
+            currentCard = sessions[currentMenu].SessionProperties[0].Value;
+            currentSpeed = speed.Length - sessions[currentMenu].SessionProperties[3].Value - 1;
+            currentAtmosphere = sessions[currentMenu].SessionProperties[1].Value;
+            currentPattern = sessions[currentMenu].SessionProperties[4].Value;
+            currentCaller = sessions[currentMenu].SessionProperties[2].Value;
 
             if (sessions[currentMenu].CurrentGamerCount == 1)
             {

@@ -427,7 +427,7 @@ namespace BingoParty
                 packetWriter.Write((byte)NetInfoType.TABLE);
                 packetWriter.Write((byte)NetTableType.CONFIRM);
                 packetWriter.Write((byte)newTable);
-                packetWriter.Write((byte)newID);
+                packetWriter.Write(newID);
 
                 currentGamer.SendData(packetWriter, SendDataOptions.ReliableInOrder);
 
@@ -437,7 +437,7 @@ namespace BingoParty
             {
                 packetWriter.Write((byte)NetInfoType.TABLE);
                 packetWriter.Write((byte)NetTableType.FULL);
-                packetWriter.Write((byte)newID);
+                packetWriter.Write(newID);
 
                 currentGamer.SendData(packetWriter, SendDataOptions.ReliableInOrder);
             }
@@ -503,7 +503,7 @@ namespace BingoParty
                 packetWriter.Write((byte)NetInfoType.TABLE);
                 packetWriter.Write((byte)NetTableType.CONFIRM);
                 packetWriter.Write((byte)newTable);
-                packetWriter.Write((byte)currentGamer.Id);
+                packetWriter.Write(currentGamer.Id);
 
                 currentGamer.SendData(packetWriter, SendDataOptions.ReliableInOrder);
             }

@@ -56,13 +56,13 @@ namespace BingoParty
 
             if (fadeIn)
             {
-                titleBackground.Draw(viewMatrix, projMatrix, false, ((float)timer.ElapsedMilliseconds) / 1000f);
-                title.Draw(viewMatrix, projMatrix, false, ((float)timer.ElapsedMilliseconds) / 1000f);
+                titleBackground.Draw(viewMatrix, projMatrix, false, timer.ElapsedMilliseconds / 1000f);
+                title.Draw(viewMatrix, projMatrix, false, timer.ElapsedMilliseconds / 1000f);
             }
             else
             {
-                titleBackground.Draw(viewMatrix, projMatrix, false, 1 - (((float)timer.ElapsedMilliseconds) / 1000f));
-                title.Draw(viewMatrix, projMatrix, false, 1 - (((float)timer.ElapsedMilliseconds)/1000f));
+                titleBackground.Draw(viewMatrix, projMatrix, false, 1 - (timer.ElapsedMilliseconds / 1000f));
+                title.Draw(viewMatrix, projMatrix, false, 1 - (timer.ElapsedMilliseconds / 1000f));
             }
 
             graphics.GraphicsDevice.RenderState.AlphaBlendEnable = false;

@@ -97,7 +97,7 @@ namespace BingoParty
 
             // The target is unbound by this point, which is when its rendered contents can be read
             // through GetTexture.
-            return (Texture2D)renderTarget.GetTexture();
+            return renderTarget.GetTexture();
         }
 
         public Texture2D CreateTextShadow(FontType font, int width, int height, float shadowOffset, float scale, string text, bool centered, Color color, Color shadowColor, Vector2 offset)
@@ -134,7 +134,7 @@ namespace BingoParty
             Game.GraphicsDevice.DepthStencilBuffer = oldDepthStencil;
             Game.GraphicsDevice.SetRenderTarget(0, oldRenderTarget as RenderTarget2D);
 
-            return (Texture2D)renderTarget.GetTexture();
+            return renderTarget.GetTexture();
         }
 
         public Texture2D CreateTextOutline(FontType font, int width, int height, float outline, float scale, string text, bool centered, Color color, Color outlineColor, Vector2 offset)
@@ -191,7 +191,7 @@ namespace BingoParty
             Game.GraphicsDevice.DepthStencilBuffer = oldDepthStencil;
             Game.GraphicsDevice.SetRenderTarget(0, oldRenderTarget as RenderTarget2D);
 
-            return (Texture2D)renderTarget.GetTexture();
+            return renderTarget.GetTexture();
         }
     }
 }

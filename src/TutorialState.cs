@@ -58,7 +58,7 @@ namespace BingoParty
 		public TutorialState(StateManager newParent) : base(newParent)
 		{
 			// Set up camera for 3D drawing
-			camera = new Camera(new Vector3(0.0f, 15.0f, 155.0f), Quaternion.CreateFromYawPitchRoll(0.0f, (float)MathHelper.PiOver2, 0.0f), true);
+			camera = new Camera(new Vector3(0.0f, 15.0f, 155.0f), Quaternion.CreateFromYawPitchRoll(0.0f, MathHelper.PiOver2, 0.0f), true);
 			helpView = Matrix.CreateFromQuaternion(camera.getRotation()) * Matrix.CreateTranslation(-camera.getPosition());
 
 			currentState = 0;
