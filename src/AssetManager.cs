@@ -118,51 +118,51 @@ namespace BingoParty
             particles[3] = Game.Content.Load<ParticleSettings>("Particles/RatSettings");
             particles[4] = Game.Content.Load<ParticleSettings>("Particles/BallSettings");
 
-            models = new Model[TEXTURE_BOARD];
-            models[0] = Game.Content.Load<Model>("Models/option");
-            models[1] = Game.Content.Load<Model>("Models/spot");
-            models[2] = Game.Content.Load<Model>("Models/cardModel-30");
-            models[3] = Game.Content.Load<Model>("Models/cardModel-75");
-            models[4] = Game.Content.Load<Model>("Models/cardModel-80");
-            models[5] = Game.Content.Load<Model>("Models/cardModel-90");
-            models[6] = Game.Content.Load<Model>("Models/cursorModel");
-            models[7] = Game.Content.Load<Model>("Models/instructions");
-            models[8] = Game.Content.Load<Model>("Models/boardModel-30");
-            models[9] = Game.Content.Load<Model>("Models/boardModel-75");
-            models[10] = Game.Content.Load<Model>("Models/boardModel-80");
-            models[11] = Game.Content.Load<Model>("Models/boardModel-90");
+            models = new Model[20];
+            models[MODEL_MENU] = Game.Content.Load<Model>("Models/option");
+            models[MODEL_SPOT] = Game.Content.Load<Model>("Models/spot");
+            models[MODEL_CARD_30] = Game.Content.Load<Model>("Models/cardModel-30");
+            models[MODEL_CARD_75] = Game.Content.Load<Model>("Models/cardModel-75");
+            models[MODEL_CARD_80] = Game.Content.Load<Model>("Models/cardModel-80");
+            models[MODEL_CARD_90] = Game.Content.Load<Model>("Models/cardModel-90");
+            models[MODEL_CURSOR] = Game.Content.Load<Model>("Models/cursorModel");
+            models[MODEL_TITLE] = Game.Content.Load<Model>("Models/instructions");
+            models[MODEL_BOARD_30] = Game.Content.Load<Model>("Models/boardModel-30");
+            models[MODEL_BOARD_75] = Game.Content.Load<Model>("Models/boardModel-75");
+            models[MODEL_BOARD_80] = Game.Content.Load<Model>("Models/boardModel-80");
+            models[MODEL_BOARD_90] = Game.Content.Load<Model>("Models/boardModel-90");
 
-            models[12] = Game.Content.Load<Model>("Models/ballModel");
-            models[13] = Game.Content.Load<Model>("Models/patternModel");
-            models[14] = Game.Content.Load<Model>("Models/sidebar");
-            models[15] = Game.Content.Load<Model>("Models/tableMenu");
-            models[16] = Game.Content.Load<Model>("Models/picModel");
-            models[17] = Game.Content.Load<Model>("Models/bingoModel");
-            models[18] = Game.Content.Load<Model>("Models/markMenu");
-            models[19] = Game.Content.Load<Model>("Models/unlockModel");
+            models[MODEL_BALL] = Game.Content.Load<Model>("Models/ballModel");
+            models[MODEL_PATTERN] = Game.Content.Load<Model>("Models/patternModel");
+            models[MODEL_SIDEBAR] = Game.Content.Load<Model>("Models/sidebar");
+            models[MODEL_TABLE_MENU] = Game.Content.Load<Model>("Models/tableMenu");
+            models[MODEL_GAMERPIC] = Game.Content.Load<Model>("Models/picModel");
+            models[MODEL_BINGO] = Game.Content.Load<Model>("Models/bingoModel");
+            models[MODEL_MARK_MENU] = Game.Content.Load<Model>("Models/markMenu");
+            models[MODEL_UNLOCKABLE] = Game.Content.Load<Model>("Models/unlockModel");
 
             textures = new Texture2D[47];
-            textures[0] = Game.Content.Load<Texture2D>("Textures/ball");
-            textures[1] = Game.Content.Load<Texture2D>("Textures/cursor");
-            textures[2] = Game.Content.Load<Texture2D>("Textures/card-30");
-            textures[3] = Game.Content.Load<Texture2D>("Textures/card-75");
-            textures[4] = Game.Content.Load<Texture2D>("Textures/card-80");
-            textures[5] = Game.Content.Load<Texture2D>("Textures/card-90");
-            textures[6] = Game.Content.Load<Texture2D>("Textures/table-selected");
-            textures[7] = Game.Content.Load<Texture2D>("Textures/table-unselected");
-            textures[8] = Game.Content.Load<Texture2D>("Textures/bingo-win");
-            textures[9] = Game.Content.Load<Texture2D>("Textures/fire-win");
-            textures[10] = Game.Content.Load<Texture2D>("Textures/rat-win");
+            textures[TEXTURE_BALL] = Game.Content.Load<Texture2D>("Textures/ball");
+            textures[TEXTURE_CURSOR] = Game.Content.Load<Texture2D>("Textures/cursor");
+            textures[TEXTURE_CARD_30] = Game.Content.Load<Texture2D>("Textures/card-30");
+            textures[TEXTURE_CARD_75] = Game.Content.Load<Texture2D>("Textures/card-75");
+            textures[TEXTURE_CARD_80] = Game.Content.Load<Texture2D>("Textures/card-80");
+            textures[TEXTURE_CARD_90] = Game.Content.Load<Texture2D>("Textures/card-90");
+            textures[TEXTURE_TABLE_SELECTED] = Game.Content.Load<Texture2D>("Textures/table-selected");
+            textures[TEXTURE_TABLE_UNSELECTED] = Game.Content.Load<Texture2D>("Textures/table-unselected");
+            textures[TEXTURE_BINGO_WIN] = Game.Content.Load<Texture2D>("Textures/bingo-win");
+            textures[TEXTURE_FIRE_WIN] = Game.Content.Load<Texture2D>("Textures/fire-win");
+            textures[TEXTURE_RAT_WIN] = Game.Content.Load<Texture2D>("Textures/rat-win");
 
-            textures[11] = Game.Content.Load<Texture2D>("Textures/title-border");
-            textures[12] = Game.Content.Load<Texture2D>("Textures/back-button");
-            textures[13] = Game.Content.Load<Texture2D>("Textures/start-button");
-            textures[14] = Game.Content.Load<Texture2D>("Textures/trigger-button");
-            textures[15] = Game.Content.Load<Texture2D>("Textures/a-button");
-            textures[16] = Game.Content.Load<Texture2D>("Textures/b-button");
-            textures[17] = Game.Content.Load<Texture2D>("Textures/x-button");
-            textures[18] = Game.Content.Load<Texture2D>("Textures/y-button");
-            textures[19] = Game.Content.Load<Texture2D>("Textures/free-space");
+            textures[TEXTURE_TITLE_BACKGROUND] = Game.Content.Load<Texture2D>("Textures/title-border");
+            textures[TEXTURE_BUTTON_BACK] = Game.Content.Load<Texture2D>("Textures/back-button");
+            textures[TEXTURE_BUTTON_START] = Game.Content.Load<Texture2D>("Textures/start-button");
+            textures[TEXTURE_BUTTON_TRIGGER] = Game.Content.Load<Texture2D>("Textures/trigger-button");
+            textures[TEXTURE_BUTTON_A] = Game.Content.Load<Texture2D>("Textures/a-button");
+            textures[TEXTURE_BUTTON_B] = Game.Content.Load<Texture2D>("Textures/b-button");
+            textures[TEXTURE_BUTTON_X] = Game.Content.Load<Texture2D>("Textures/x-button");
+            textures[TEXTURE_BUTTON_Y] = Game.Content.Load<Texture2D>("Textures/y-button");
+            textures[TEXTURE_FREE_SPOT] = Game.Content.Load<Texture2D>("Textures/free-space");
             textures[TEXTURE_BOARD] = Game.Content.Load<Texture2D>("Textures/board");
             textures[TEXTURE_TITLE] = Game.Content.Load<Texture2D>("Textures/title");
             textures[TEXTURE_LOGO] = Game.Content.Load<Texture2D>("Textures/logo");
@@ -272,33 +272,33 @@ namespace BingoParty
             patterns75[17] = Game.Content.Load<Texture2D>("Textures/Patterns/75/ladder-75");
             patterns75[18] = Game.Content.Load<Texture2D>("Textures/Patterns/75/heart-75");
             patterns75[19] = Game.Content.Load<Texture2D>("Textures/Patterns/75/any-2-75");
-            patterns75[TEXTURE_BOARD] = Game.Content.Load<Texture2D>("Textures/Patterns/75/any-3-75");
-            patterns75[TEXTURE_TITLE] = Game.Content.Load<Texture2D>("Textures/Patterns/75/any-4-75");
-            patterns75[TEXTURE_LOGO] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-a-75");
-            patterns75[TEXTURE_CREDITS] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-b-75");
-            patterns75[TEXTURE_INSTRUCTIONS_CONTROLS] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-c-75");
-            patterns75[TEXTURE_SPEED_1] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-d-75");
-            patterns75[TEXTURE_SPEED_2] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-e-75");
-            patterns75[TEXTURE_SPEED_3] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-f-75");
-            patterns75[TEXTURE_SPEED_4] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-g-75");
-            patterns75[TEXTURE_SPEED_5] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-h-75");
-            patterns75[TEXTURE_MARK_RIM] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-i-75");
-            patterns75[TEXTURE_MARK_CRYSTAL] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-j-75");
-            patterns75[TEXTURE_FIRE_TEXTURE] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-k-75");
-            patterns75[TEXTURE_MENU_SELECTED] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-l-75");
-            patterns75[TEXTURE_MENU_UNSELECTED] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-m-75");
-            patterns75[TEXTURE_INSTRUCTIONS_BACKGROUND] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-n-75");
-            patterns75[TEXTURE_MENU_SIDEBAR] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-o-75");
-            patterns75[TEXTURE_BLANK_BLACK] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-p-75");
-            patterns75[TEXTURE_BLANK_BLUE] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-q-75");
-            patterns75[TEXTURE_BLANK_CYAN] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-r-75");
-            patterns75[TEXTURE_BLANK_GRAY] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-s-75");
-            patterns75[TEXTURE_BLANK_GREEN] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-t-75");
-            patterns75[TEXTURE_BLANK_PURPLE] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-u-75");
-            patterns75[TEXTURE_BLANK_RED] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-v-75");
-            patterns75[TEXTURE_BLANK_WHITE] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-w-75");
-            patterns75[TEXTURE_BLANK_YELLOW] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-x-75");
-            patterns75[TEXTURE_UNLOCKABLE] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-y-75");
+            patterns75[20] = Game.Content.Load<Texture2D>("Textures/Patterns/75/any-3-75");
+            patterns75[21] = Game.Content.Load<Texture2D>("Textures/Patterns/75/any-4-75");
+            patterns75[22] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-a-75");
+            patterns75[23] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-b-75");
+            patterns75[24] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-c-75");
+            patterns75[25] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-d-75");
+            patterns75[26] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-e-75");
+            patterns75[27] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-f-75");
+            patterns75[28] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-g-75");
+            patterns75[29] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-h-75");
+            patterns75[30] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-i-75");
+            patterns75[31] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-j-75");
+            patterns75[32] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-k-75");
+            patterns75[33] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-l-75");
+            patterns75[34] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-m-75");
+            patterns75[35] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-n-75");
+            patterns75[36] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-o-75");
+            patterns75[37] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-p-75");
+            patterns75[38] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-q-75");
+            patterns75[39] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-r-75");
+            patterns75[40] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-s-75");
+            patterns75[41] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-t-75");
+            patterns75[42] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-u-75");
+            patterns75[43] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-v-75");
+            patterns75[44] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-w-75");
+            patterns75[45] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-x-75");
+            patterns75[46] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-y-75");
             patterns75[47] = Game.Content.Load<Texture2D>("Textures/Patterns/75/letter-z-75");
             patterns75[48] = Game.Content.Load<Texture2D>("Textures/Patterns/75/small-diamond-75");
             patterns75[49] = Game.Content.Load<Texture2D>("Textures/Patterns/75/large-diamond-75");
@@ -311,7 +311,7 @@ namespace BingoParty
 
             text = (ITextInterface)Game.Services.GetService(typeof(ITextInterface));
 
-            marks = new Texture2D[TEXTURE_TITLE];
+            marks = new Texture2D[21];
 
             marks[0] = Game.Content.Load<Texture2D>("Textures/Marks/mark-X");
             marks[1] = Game.Content.Load<Texture2D>("Textures/Marks/mark-O");
@@ -320,7 +320,7 @@ namespace BingoParty
             marks[4] = Game.Content.Load<Texture2D>("Textures/Marks/mark-disc");
             marks[5] = Game.Content.Load<Texture2D>("Textures/Marks/mark-dime");
             marks[11] = Game.Content.Load<Texture2D>("Textures/Marks/mark-penny");
-            marks[TEXTURE_BOARD] = Game.Content.Load<Texture2D>("Textures/Marks/mark-pk");
+            marks[20] = Game.Content.Load<Texture2D>("Textures/Marks/mark-pk");
             marks[7] = Game.Content.Load<Texture2D>("Textures/Marks/mark-heart");
             marks[8] = Game.Content.Load<Texture2D>("Textures/Marks/mark-spade");
             marks[9] = Game.Content.Load<Texture2D>("Textures/Marks/mark-diamond");
@@ -423,59 +423,59 @@ namespace BingoParty
                         case PatternType.ANY_TWO_LINES:
                             return patterns75[19];
                         case PatternType.ANY_THREE_LINES:
-                            return patterns75[TEXTURE_BOARD];
+                            return patterns75[20];
                         case PatternType.ANY_FOUR_LINES:
-                            return patterns75[TEXTURE_TITLE];
+                            return patterns75[21];
                         case PatternType.LETTER_A:
-                            return patterns75[TEXTURE_LOGO];
+                            return patterns75[22];
                         case PatternType.LETTER_B:
-                            return patterns75[TEXTURE_CREDITS];
+                            return patterns75[23];
                         case PatternType.LETTER_C:
-                            return patterns75[TEXTURE_INSTRUCTIONS_CONTROLS];
+                            return patterns75[24];
                         case PatternType.LETTER_D:
-                            return patterns75[TEXTURE_SPEED_1];
+                            return patterns75[25];
                         case PatternType.LETTER_E:
-                            return patterns75[TEXTURE_SPEED_2];
+                            return patterns75[26];
                         case PatternType.LETTER_F:
-                            return patterns75[TEXTURE_SPEED_3];
+                            return patterns75[27];
                         case PatternType.LETTER_G:
-                            return patterns75[TEXTURE_SPEED_4];
+                            return patterns75[28];
                         case PatternType.LETTER_H:
-                            return patterns75[TEXTURE_SPEED_5];
+                            return patterns75[29];
                         case PatternType.LETTER_I:
-                            return patterns75[TEXTURE_MARK_RIM];
+                            return patterns75[30];
                         case PatternType.LETTER_J:
-                            return patterns75[TEXTURE_MARK_CRYSTAL];
+                            return patterns75[31];
                         case PatternType.LETTER_K:
-                            return patterns75[TEXTURE_FIRE_TEXTURE];
+                            return patterns75[32];
                         case PatternType.LETTER_L:
-                            return patterns75[TEXTURE_MENU_SELECTED];
+                            return patterns75[33];
                         case PatternType.LETTER_M:
-                            return patterns75[TEXTURE_MENU_UNSELECTED];
+                            return patterns75[34];
                         case PatternType.LETTER_N:
-                            return patterns75[TEXTURE_INSTRUCTIONS_BACKGROUND];
+                            return patterns75[35];
                         case PatternType.LETTER_O:
-                            return patterns75[TEXTURE_MENU_SIDEBAR];
+                            return patterns75[36];
                         case PatternType.LETTER_P:
-                            return patterns75[TEXTURE_BLANK_BLACK];
+                            return patterns75[37];
                         case PatternType.LETTER_Q:
-                            return patterns75[TEXTURE_BLANK_BLUE];
+                            return patterns75[38];
                         case PatternType.LETTER_R:
-                            return patterns75[TEXTURE_BLANK_CYAN];
+                            return patterns75[39];
                         case PatternType.LETTER_S:
-                            return patterns75[TEXTURE_BLANK_GRAY];
+                            return patterns75[40];
                         case PatternType.LETTER_T:
-                            return patterns75[TEXTURE_BLANK_GREEN];
+                            return patterns75[41];
                         case PatternType.LETTER_U:
-                            return patterns75[TEXTURE_BLANK_PURPLE];
+                            return patterns75[42];
                         case PatternType.LETTER_V:
-                            return patterns75[TEXTURE_BLANK_RED];
+                            return patterns75[43];
                         case PatternType.LETTER_W:
-                            return patterns75[TEXTURE_BLANK_WHITE];
+                            return patterns75[44];
                         case PatternType.LETTER_X:
-                            return patterns75[TEXTURE_BLANK_YELLOW];
+                            return patterns75[45];
                         case PatternType.LETTER_Y:
-                            return patterns75[TEXTURE_UNLOCKABLE];
+                            return patterns75[46];
                         case PatternType.LETTER_Z:
                             return patterns75[47];
                         case PatternType.SMALL_DIAMOND:
