@@ -56,13 +56,13 @@ namespace BingoParty
 
             if (textures == null)
             {
-                freeSpot = new TextureModel(projMatrix, asset.LoadModel(1), asset.LoadTexture(19));
-                emptySpot = new TextureModel(projMatrix, asset.LoadModel(1), asset.LoadTexture(44));
+                freeSpot = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadTexture(AssetManager.TEXTURE_FREE_SPOT));
+                emptySpot = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadTexture(AssetManager.TEXTURE_BLANK_WHITE));
           
                 textures = new TextureModel[90];
                 for (int i = 0; i < 90; i++)
                 {
-                    textures[i] = new TextureModel(projMatrix, asset.LoadModel(1), asset.LoadSpotTexture(i+1, Microsoft.Xna.Framework.Graphics.Color.Black));
+                    textures[i] = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadSpotTexture(i+1, Microsoft.Xna.Framework.Graphics.Color.Black));
                 }
             }
 
@@ -78,25 +78,25 @@ namespace BingoParty
                 case CardType.BALLS_30:
                     width = 3;
                     height = 3;
-                    model = new MenuOption(asset.LoadModel(2), asset.LoadTexture(2), Vector3.Zero, asset);
+                    model = new MenuOption(asset.LoadModel(AssetManager.MODEL_CARD_30), asset.LoadTexture(AssetManager.TEXTURE_CARD_30), Vector3.Zero, asset);
                     offset = new Vector3(-7.5f, 0, -7.5f);
                     break;
                 case CardType.BALLS_75:
                     width = 5;
                     height = 5;
-                    model = new MenuOption(asset.LoadModel(3), asset.LoadTexture(3), Vector3.Zero, asset);
+                    model = new MenuOption(asset.LoadModel(AssetManager.MODEL_CARD_75), asset.LoadTexture(AssetManager.TEXTURE_CARD_75), Vector3.Zero, asset);
                     offset = new Vector3(-15f, 0, -15f);
                     break;
                 case CardType.BALLS_80:
                     width = 4;
                     height = 4;
-                    model = new MenuOption(asset.LoadModel(4), asset.LoadTexture(4), Vector3.Zero, asset);
+                    model = new MenuOption(asset.LoadModel(AssetManager.MODEL_CARD_80), asset.LoadTexture(AssetManager.TEXTURE_CARD_80), Vector3.Zero, asset);
                     offset = new Vector3(-11.25f, 0, -11.25f);
                     break;
                 case CardType.BALLS_90:
                     width = 9;
                     height = 18;
-                    model = new MenuOption(asset.LoadModel(5), asset.LoadTexture(5), Vector3.Zero, asset);
+                    model = new MenuOption(asset.LoadModel(AssetManager.MODEL_CARD_90), asset.LoadTexture(AssetManager.TEXTURE_CARD_90), Vector3.Zero, asset);
                     offset = new Vector3(-30f, 0, -7.5f);
                     break;
             }

@@ -37,10 +37,10 @@ namespace BingoParty
 
 		protected override void CreateMenu()
 		{
-			background = new MenuOption(asset.LoadModel(7), asset.LoadTexture(35), Constants.INSTRUCTION_POSITION, asset);
-			menuTitle = new MenuOption(asset.LoadModel(0), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "Controls", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.MENU_TITLE_POSITION, asset);
+			background = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_INSTRUCTIONS_BACKGROUND), Constants.INSTRUCTION_POSITION, asset);
+			menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "Controls", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.MENU_TITLE_POSITION, asset);
 			menuOption = new MenuOption[0];
-			controls = new MenuOption(asset.LoadModel(7), asset.LoadTexture(24), Constants.INSTRUCTION_POSITION, asset);
+			controls = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_INSTRUCTIONS_CONTROLS), Constants.INSTRUCTION_POSITION, asset);
 		}
 
 		public override void Draw()

@@ -59,7 +59,7 @@ namespace BingoParty
         protected override void CreateMenu()
         {
             menuTitle = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 text.CreateTextOutline(
                     defaultTitleFont,//The font type to use.
                     512, 128,//Resolution of text image.
@@ -75,7 +75,7 @@ namespace BingoParty
 
             //Menu sidebar options
             menuSidebar = new MenuOption(
-                asset.LoadModel(14),
+                asset.LoadModel(AssetManager.MODEL_SIDEBAR),
                 new Texture2D[]{
                     text.CreateText(
                         defaultFont,//The font type to use.
@@ -126,7 +126,7 @@ namespace BingoParty
             menuOption = new MenuOption[6];
             //Card count menu
             menuOption[0] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 new Texture2D[]{
                     text.CreateText(
                         defaultFont,//The font type to use.
@@ -174,7 +174,7 @@ namespace BingoParty
                 asset);
             //Generic style options
             menuOption[1] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 new Texture2D[]{
                     text.CreateText(
                         defaultFont,//The font type to use.
@@ -201,7 +201,7 @@ namespace BingoParty
                 asset);
             //Caller type options
             menuOption[2] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 new Texture2D[]{
                     text.CreateText(
                         defaultFont,//The font type to use.
@@ -235,7 +235,7 @@ namespace BingoParty
                 asset);
             //Calling speed menu
             menuOption[3] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 new Texture2D[]{
                     text.CreateText(
                         defaultFont,//The font type to use.
@@ -276,7 +276,7 @@ namespace BingoParty
                 asset);
             //AI Cerebrum menu
             menuOption[4] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 new Texture2D[]{
                     text.CreateText(
                         defaultFont,//The font type to use.
@@ -303,7 +303,7 @@ namespace BingoParty
                 asset);
             //Session privacy options
             menuOption[5] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 new Texture2D[]{
                     text.CreateText(
                         defaultFont,//The font type to use.

@@ -22,7 +22,7 @@ namespace BingoParty
 		protected override void CreateMenu()
 		{
             // Title
-            menuTitle = new MenuOption(asset.LoadModel(0), 
+            menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateTextOutline(defaultTitleFont, 
                                         512, 128,
                                         2.5f,
@@ -30,12 +30,12 @@ namespace BingoParty
                                         Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),
                 Constants.MENU_TITLE_POSITION, asset);
 
-			menuSidebar = new MenuOption(asset.LoadModel(14), new Texture2D[] { text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.CREATE_CARDS, true, Constants.MENU_FONT_COLOR) }, Constants.MENU_SIDEBAR_POSITION, asset);
+			menuSidebar = new MenuOption(asset.LoadModel(AssetManager.MODEL_SIDEBAR), new Texture2D[] { text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.CREATE_CARDS, true, Constants.MENU_FONT_COLOR) }, Constants.MENU_SIDEBAR_POSITION, asset);
 
 			menuOption = new MenuOption[1];
 			
 			// Create a MenuOption for each menu entry
-			menuOption[0] = new MenuOption(asset.LoadModel(0), 
+			menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
 				new Texture2D[] { text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "< 1 Card >", true, Constants.MENU_FONT_COLOR),
 					text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "< 2 Cards >", true, Constants.MENU_FONT_COLOR),
 					text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "< 3 Cards >", true, Constants.MENU_FONT_COLOR),

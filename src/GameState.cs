@@ -93,18 +93,18 @@ namespace BingoParty
             {
                 textures = new TextureModel[91];
                 for (int x = 0; x < 91; x++)
-                    textures[x] = new TextureModel(projMatrix, asset.LoadModel(1), asset.LoadSpotTexture(x + 1, Color.Black));
+                    textures[x] = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadSpotTexture(x + 1, Color.Black));
             }
 
             /* Unlockable Text */
-            unlockable = new MenuOption(asset.LoadModel(19), asset.LoadTexture(46), Vector3.Zero, asset);
-            unlockInk = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 256, 2.5f, Constants.MENU_TITLE_SIZE, "New Ink Color\n   Unlocked", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-            unlockMark = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 256, 2.5f, Constants.MENU_TITLE_SIZE, "New Mark\n Unlocked", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-            unlockTable = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 256, 2.5f, Constants.MENU_TITLE_SIZE, "New Table\n Unlocked", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+            unlockable = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), asset.LoadTexture(AssetManager.TEXTURE_UNLOCKABLE), Vector3.Zero, asset);
+            unlockInk = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 256, 2.5f, Constants.MENU_TITLE_SIZE, "New Ink Color\n   Unlocked", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+            unlockMark = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 256, 2.5f, Constants.MENU_TITLE_SIZE, "New Mark\n Unlocked", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+            unlockTable = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 256, 2.5f, Constants.MENU_TITLE_SIZE, "New Table\n Unlocked", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
 
             /* Zoom Text and Border */
-            zoomText = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(BaseState.defaultTitleFont, 1024, 512,2.5f, Constants.MENU_TITLE_SIZE, Text.ZOOM_TEXT, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), new Vector3(0, 110, -15), asset);
-            zoomBorder = new MenuOption(asset.LoadModel(19), asset.LoadTexture(46), new Vector3(0, 110, -15), asset);
+            zoomText = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(BaseState.defaultTitleFont, 1024, 512,2.5f, Constants.MENU_TITLE_SIZE, Text.ZOOM_TEXT, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), new Vector3(0, 110, -15), asset);
+            zoomBorder = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), asset.LoadTexture(AssetManager.TEXTURE_UNLOCKABLE), new Vector3(0, 110, -15), asset);
             showZoom = true;
             zoomTimer = new Stopwatch();
 
@@ -151,8 +151,8 @@ namespace BingoParty
                     frameSizeX = 13.5f;
                     frameSizeY = 13.5f;
                     bingo.LoadSettings(ParticleType.RAT, asset.LoadParticleEffect(), asset.LoadParticle(ParticleType.RAT), asset.LoadParticleTexture(ParticleType.RAT));
-                    bingoText = new MenuOption(asset.LoadModel(17), asset.LoadTexture(10), Constants.BINGO_POSITION, asset);
-                    board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix,asset.LoadModel(8),asset.LoadTexture(20)),Constants.BOARD_POSITION, asset);
+                    bingoText = new MenuOption(asset.LoadModel(AssetManager.MODEL_BINGO), asset.LoadTexture(AssetManager.TEXTURE_RAT_WIN), Constants.BINGO_POSITION, asset);
+                    board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix,asset.LoadModel(AssetManager.MODEL_BOARD_30),asset.LoadTexture(AssetManager.TEXTURE_BOARD)),Constants.BOARD_POSITION, asset);
 
                     break;
                 case (CardType.BALLS_75):
@@ -161,8 +161,8 @@ namespace BingoParty
                     frameSizeX = 21.5f;
                     frameSizeY = 21.5f;
                     bingo.LoadSettings(ParticleType.BALL, asset.LoadParticleEffect(), asset.LoadParticle(ParticleType.BALL), asset.LoadParticleTexture(ParticleType.BALL));
-                    bingoText = new MenuOption(asset.LoadModel(17), asset.LoadTexture(8), Constants.BINGO_POSITION, asset);
-                    board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix, asset.LoadModel(9), asset.LoadTexture(20)), Constants.BOARD_POSITION, asset);
+                    bingoText = new MenuOption(asset.LoadModel(AssetManager.MODEL_BINGO), asset.LoadTexture(AssetManager.TEXTURE_BINGO_WIN), Constants.BINGO_POSITION, asset);
+                    board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_BOARD_75), asset.LoadTexture(AssetManager.TEXTURE_BOARD)), Constants.BOARD_POSITION, asset);
 
                     break;
                 case (CardType.BALLS_80):
@@ -171,8 +171,8 @@ namespace BingoParty
                     frameSizeX = 17.5f;
                     frameSizeY = 17.5f;
                     bingo.LoadSettings(ParticleType.FIRE, asset.LoadParticleEffect(), asset.LoadParticle(ParticleType.FIRE), asset.LoadParticleTexture(ParticleType.FIRE));
-                    bingoText = new MenuOption(asset.LoadModel(17), asset.LoadTexture(9), Constants.BINGO_POSITION, asset);
-                    board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix, asset.LoadModel(10), asset.LoadTexture(20)), Constants.BOARD_POSITION, asset);
+                    bingoText = new MenuOption(asset.LoadModel(AssetManager.MODEL_BINGO), asset.LoadTexture(AssetManager.TEXTURE_FIRE_WIN), Constants.BINGO_POSITION, asset);
+                    board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_BOARD_80), asset.LoadTexture(AssetManager.TEXTURE_BOARD)), Constants.BOARD_POSITION, asset);
 
                     break;
                 case (CardType.BALLS_90):
@@ -181,15 +181,15 @@ namespace BingoParty
                     frameSizeX = 36.65f;
                     frameSizeY = 13.85f;
                     bingo.LoadSettings(ParticleType.BALL, asset.LoadParticleEffect(), asset.LoadParticle(ParticleType.BALL), asset.LoadParticleTexture(ParticleType.BALL));
-                    bingoText = new MenuOption(asset.LoadModel(17), asset.LoadTexture(8), Constants.BINGO_POSITION, asset);
-                    board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix, asset.LoadModel(11), asset.LoadTexture(20)), Constants.BOARD_POSITION, asset);
+                    bingoText = new MenuOption(asset.LoadModel(AssetManager.MODEL_BINGO), asset.LoadTexture(AssetManager.TEXTURE_BINGO_WIN), Constants.BINGO_POSITION, asset);
+                    board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_BOARD_90), asset.LoadTexture(AssetManager.TEXTURE_BOARD)), Constants.BOARD_POSITION, asset);
 
                     break;
             }
 
             rand = new Random();
 
-            Cursor worldCursor = new Cursor(graphics.GraphicsDevice, projMatrix, new TextureModel(projMatrix, asset.LoadModel(6), asset.LoadTexture(1)));
+            Cursor worldCursor = new Cursor(graphics.GraphicsDevice, projMatrix, new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_CURSOR), asset.LoadTexture(AssetManager.TEXTURE_CURSOR)));
             Mark cardMark = profile.GetCurrentMark();
             cardMark.color = Constants.INK_COLOR[(int)profile.GetCurrentInkColor()];
 
@@ -211,11 +211,11 @@ namespace BingoParty
                 }
             }
 
-            ball = new TextureModel(projMatrix, asset.LoadModel(12), asset.LoadTexture(0));
-            calledText = new MenuOption(asset.LoadModel(0), text.CreateText(FontType.WHITE_RABBIT, 512, 128,Constants.MENU_OPTION_SIZE, "Called", true, Constants.MENU_FONT_COLOR), Constants.LAST_CALLED_TEXT_POSITION, asset);
-            patternBorder = new MenuOption(asset.LoadModel(0), asset.LoadTexture(11), Constants.PATTERN_TEXT_POSITION, asset);
-            noBingoText = new MenuOption(asset.LoadModel(0), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "No Bingo", true, Color.Red, Color.Black, Vector2.Zero), Constants.BINGO_POSITION, asset);
-            bingoBorder = new MenuOption(asset.LoadModel(0), asset.LoadTexture(11), Constants.BINGO_POSITION, asset);
+            ball = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_BALL), asset.LoadTexture(AssetManager.TEXTURE_BALL));
+            calledText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(FontType.WHITE_RABBIT, 512, 128,Constants.MENU_OPTION_SIZE, "Called", true, Constants.MENU_FONT_COLOR), Constants.LAST_CALLED_TEXT_POSITION, asset);
+            patternBorder = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_TITLE_BACKGROUND), Constants.PATTERN_TEXT_POSITION, asset);
+            noBingoText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "No Bingo", true, Color.Red, Color.Black, Vector2.Zero), Constants.BINGO_POSITION, asset);
+            bingoBorder = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_TITLE_BACKGROUND), Constants.BINGO_POSITION, asset);
             
             /* Xbox Live Events */
             session.GamerJoined += new EventHandler<GamerJoinedEventArgs>(NSGamerJoined);
@@ -558,9 +558,9 @@ namespace BingoParty
             lastCalled = 0;
 
             currentPatternType = newType;
-            currentPatternText = new MenuOption(asset.LoadModel(0), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 128, 2.0f, Constants.MENU_TITLE_SIZE, currentPatternType.String(), true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.PATTERN_TEXT_POSITION, asset);
+            currentPatternText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(BaseState.defaultTitleFont, 512, 128, 2.0f, Constants.MENU_TITLE_SIZE, currentPatternType.String(), true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.PATTERN_TEXT_POSITION, asset);
             currentPattern = Pattern.GetPattern(type, currentPatternType);
-            patternTexture = new TextureModel(projMatrix, asset.LoadModel(13), asset.LoadPattern(type, currentPatternType));
+            patternTexture = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_PATTERN), asset.LoadPattern(type, currentPatternType));
 
             if (session.SessionType == NetworkSessionType.PlayerMatch)
             {

@@ -28,16 +28,16 @@ namespace BingoParty
 
             menuOption = new MenuOption[6];
 
-            menuOption[0] = new MenuOption(asset.LoadModel(0), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Local Game", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[0], asset);
-            menuOption[1] = new MenuOption(asset.LoadModel(0), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Net Game", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[1], asset);
-            menuOption[2] = new MenuOption(asset.LoadModel(0), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Options", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[2], asset);
-            menuOption[3] = new MenuOption(asset.LoadModel(0), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Stats", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[3], asset);
-            menuOption[4] = new MenuOption(asset.LoadModel(0), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "How to Play", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[4], asset);
+            menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Local Game", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[0], asset);
+            menuOption[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Net Game", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[1], asset);
+            menuOption[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Options", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[2], asset);
+            menuOption[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Stats", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[3], asset);
+            menuOption[4] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "How to Play", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[4], asset);
 
-            cancelText = new MenuOption(asset.LoadModel(0), text.CreateTextOutline(defaultFont, 512, 128, 2.5f, Constants.MENU_OPTION_SIZE, "     New Player", true, Constants.MENU_FONT_COLOR, Color.Black, Vector2.Zero), Constants.BUTTON_B_POSITION, asset);
+            cancelText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultFont, 512, 128, 2.5f, Constants.MENU_OPTION_SIZE, "     New Player", true, Constants.MENU_FONT_COLOR, Color.Black, Vector2.Zero), Constants.BUTTON_B_POSITION, asset);
 
-            exitMenu = new MenuOption(asset.LoadModel(0), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Exit", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[5], asset);
-            buyMenu = new MenuOption(asset.LoadModel(0), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Buy / Exit", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[5], asset);
+            exitMenu = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Exit", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[5], asset);
+            buyMenu = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Buy / Exit", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[5], asset);
 
 
             if (Guide.IsTrialMode)

@@ -24,14 +24,14 @@ namespace BingoParty
         protected override void CreateMenu()
         {
             // Set the title
-            menuTitle = new MenuOption(asset.LoadModel(0),
+            menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                        text.CreateTextOutline(BaseState.defaultTitleFont, 512, 128, 2.5f,
                                                               Constants.MENU_TITLE_SIZE, "Net Game", true,
                                                               Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),
                                        Constants.MENU_TITLE_POSITION, asset);
 
             // Set the sidebar
-            menuSidebar = new MenuOption(asset.LoadModel(14),
+            menuSidebar = new MenuOption(asset.LoadModel(AssetManager.MODEL_SIDEBAR),
                                          new Texture2D[]{text.CreateText(BaseState.defaultFont, 768, 768, 
                                                         Constants.MENU_SIDEBAR_FONT_SIZE, Text.NETWORK_LIVE, true, Constants.MENU_FONT_COLOR),
                                                         text.CreateText(BaseState.defaultFont, 768, 768, 
@@ -44,19 +44,19 @@ namespace BingoParty
 
             // Set the options
             menuOption = new MenuOption[4];
-            menuOption[0] = new MenuOption(asset.LoadModel(0), 
+            menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, 
                                                            "New Live Game", true, Constants.MENU_FONT_COLOR), 
                                            Constants.MENU_POSITION[0], asset);
-            menuOption[1] = new MenuOption(asset.LoadModel(0),
+            menuOption[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE,
                                                            "Join Live Game", true, Constants.MENU_FONT_COLOR),
                                            Constants.MENU_POSITION[1], asset);
-            menuOption[2] = new MenuOption(asset.LoadModel(0),
+            menuOption[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE,
                                                            "New Link Game", true, Constants.MENU_FONT_COLOR),
                                            Constants.MENU_POSITION[2], asset);
-            menuOption[3] = new MenuOption(asset.LoadModel(0),
+            menuOption[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE,
                                                            "Join Link Game", true, Constants.MENU_FONT_COLOR),
                                            Constants.MENU_POSITION[3], asset);

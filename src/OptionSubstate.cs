@@ -33,7 +33,7 @@ namespace BingoParty
 		protected override void CreateMenu()
 		{
             // Title
-			menuTitle = new MenuOption(asset.LoadModel(0), 
+			menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                 text.CreateTextOutline(defaultTitleFont, 
                                         512, 128,
                                         2.5f,
@@ -42,7 +42,7 @@ namespace BingoParty
                 Constants.MENU_TITLE_POSITION, asset);
 
             // Sidebar
-            menuSidebar = new MenuOption(asset.LoadModel(14), 
+            menuSidebar = new MenuOption(asset.LoadModel(AssetManager.MODEL_SIDEBAR), 
 				new Texture2D[] {
 					text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.OPTION_MARK, true, Constants.MENU_FONT_COLOR), 
 					text.CreateText(defaultFont, 768, 768, Constants.MENU_SIDEBAR_FONT_SIZE, Text.OPTION_COLOR, true, Constants.MENU_FONT_COLOR), 
@@ -55,11 +55,11 @@ namespace BingoParty
 			menuOption = new MenuOption[5];
 			
 			// Create a MenuOption for each menu entry
-			menuOption[0] = new MenuOption(asset.LoadModel(0), Constants.MENU_POSITION[0], asset);
-			menuOption[1] = new MenuOption(asset.LoadModel(0), Constants.MENU_POSITION[1], asset);
-			menuOption[2] = new MenuOption(asset.LoadModel(0), Constants.MENU_POSITION[2], asset);
-			menuOption[3] = new MenuOption(asset.LoadModel(0), Constants.MENU_POSITION[3], asset);
-			menuOption[4] = new MenuOption(asset.LoadModel(0), 
+			menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[0], asset);
+			menuOption[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[1], asset);
+			menuOption[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[2], asset);
+			menuOption[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.MENU_POSITION[3], asset);
+			menuOption[4] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
 				text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "Save & Exit", true, Constants.MENU_FONT_COLOR), Constants.MENU_POSITION[4], asset);
 			menuOption[0].canSlide = true;
 			menuOption[1].canSlide = true;

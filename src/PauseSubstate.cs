@@ -34,7 +34,7 @@ namespace BingoParty
             //Update status
             SetPresence(GamerPresenceMode.AtMenu);
             menuTitle = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 text.CreateTextOutline(
                     defaultTitleFont,//The font type to use.
                     512, 128,//Resolution of text image.
@@ -53,7 +53,7 @@ namespace BingoParty
         {
             //Menu sidebar options
             menuSidebar = new MenuOption(
-                asset.LoadModel(14),
+                asset.LoadModel(AssetManager.MODEL_SIDEBAR),
                 new Texture2D[]{
                     text.CreateText(
                         defaultFont,//The font type to use.
@@ -102,7 +102,7 @@ namespace BingoParty
             //Menu options to handle
             menuOption = new MenuOption[6];
             menuOption[0] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 text.CreateText(
                     defaultFont,//The font type to use.
                     512, 128,//Resolution of text image.
@@ -113,7 +113,7 @@ namespace BingoParty
                 Constants.MENU_POSITION[0],
                 asset);
             menuOption[1] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 text.CreateText(
                     defaultFont,//The font type to use.
                     512, 128,//Resolution of text image.
@@ -124,7 +124,7 @@ namespace BingoParty
                 Constants.MENU_POSITION[1],
                 asset);
             menuOption[2] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 text.CreateText(
                     defaultFont,//The font type to use.
                     512, 128,//Resolution of text image.
@@ -135,7 +135,7 @@ namespace BingoParty
                 Constants.MENU_POSITION[2],
                 asset);
             menuOption[3] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 text.CreateText(
                     defaultFont,//The font type to use.
                     512, 128,//Resolution of text image.
@@ -146,7 +146,7 @@ namespace BingoParty
                 Constants.MENU_POSITION[3],
                 asset);
             menuOption[4] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 text.CreateText(
                     defaultFont,//The font type to use.
                     512, 128,//Resolution of text image.
@@ -157,7 +157,7 @@ namespace BingoParty
                 Constants.MENU_POSITION[4],
                 asset);
             menuOption[5] = new MenuOption(
-                asset.LoadModel(0),
+                asset.LoadModel(AssetManager.MODEL_MENU),
                 text.CreateText(
                     defaultFont,//The font type to use.
                     512, 128,//Resolution of text image.

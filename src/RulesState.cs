@@ -39,14 +39,14 @@ namespace BingoParty
         {
             // The backdrop uses the same model and position as the rules text, so the text is
             // drawn over it.
-            background = new MenuOption(asset.LoadModel(7), asset.LoadTexture(35), Constants.INSTRUCTION_POSITION, asset);
+            background = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_INSTRUCTIONS_BACKGROUND), Constants.INSTRUCTION_POSITION, asset);
 
             // menuOption holds only the page counter, at index 0, which both paging handlers use.
             menuOption = new MenuOption[1];
 
             // The counter labels are fixed strings, so adding or removing a page means changing
             // the "n / 7" labels, the rules texts and the titles together.
-            menuOption[0] = new MenuOption(asset.LoadModel(0), new Texture2D[] { 
+            menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), new Texture2D[] { 
                                            text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "1 / 7", true, Constants.MENU_FONT_COLOR),
                                            text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "2 / 7", true, Constants.MENU_FONT_COLOR),
                                            text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "3 / 7", true, Constants.MENU_FONT_COLOR),
@@ -57,7 +57,7 @@ namespace BingoParty
             
             // Each rules text is drawn onto a larger 800 by 600 texture than the 512 by 128
             // counter and title textures.
-            instructions = new MenuOption(asset.LoadModel(7), new Texture2D[] { 
+            instructions = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), new Texture2D[] { 
                                            text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, Text.RULES_1, true, Constants.MENU_FONT_COLOR),
                                            text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, Text.RULES_2, true, Constants.MENU_FONT_COLOR),
                                            text.CreateText(defaultFont, 800, 600, Constants.INSTRUCTION_FONT_SIZE, Text.RULES_3, true, Constants.MENU_FONT_COLOR),
@@ -68,7 +68,7 @@ namespace BingoParty
 
             // Titles are drawn with a black outline of width 2.5 around the title colour, in the
             // same page order as the rules texts.
-            menuTitle = new MenuOption(asset.LoadModel(0), new Texture2D[] {  
+            menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), new Texture2D[] {  
                                            text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, Text.RULES_TITLE_1, true,  Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),
                                            text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, Text.RULES_TITLE_2, true,  Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),
                                            text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, Text.RULES_TITLE_3, true,  Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),

@@ -28,9 +28,9 @@ namespace BingoParty
 
             SetPresence(GamerPresenceMode.SelectFile);
 
-            logo = new MenuOption(asset.LoadModel(7), asset.LoadTexture(21), Constants.INSTRUCTION_POSITION, asset);
-            title = new MenuOption(asset.LoadModel(0), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "Press Start", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.PRESS_START_POSITION, asset);
-            titleBackground = new MenuOption(asset.LoadModel(0), asset.LoadTexture(11), Constants.PRESS_START_POSITION, asset);
+            logo = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_TITLE), Constants.INSTRUCTION_POSITION, asset);
+            title = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "Press Start", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.PRESS_START_POSITION, asset);
+            titleBackground = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_TITLE_BACKGROUND), Constants.PRESS_START_POSITION, asset);
 
             camera = new Camera(new Vector3(0, 0, 60f), Quaternion.CreateFromYawPitchRoll(0, MathHelper.PiOver2, 0), true);
 

@@ -47,7 +47,7 @@ namespace BingoParty
 #endif
 
             // Set the title
-            menuTitle = new MenuOption(asset.LoadModel(0),
+            menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                        text.CreateTextOutline(BaseState.defaultTitleFont, 512, 128, 2.5f,
                                                               Constants.MENU_TITLE_SIZE, "Choose Table", true,
                                                               Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),
@@ -56,39 +56,39 @@ namespace BingoParty
 
         protected override void CreateMenu()
         {
-            requestText = new MenuOption(asset.LoadModel(0),
+            requestText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                          text.CreateTextOutline(BaseState.defaultTitleFont, 512, 128, 2.5f,
                                                                 Constants.MENU_TITLE_SIZE, "Requesting...", true,
                                                                 Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),
                                          Constants.REQUESTING_POSITION, asset);
 
             // Set the sidebar
-            menuSidebar = new MenuOption(asset.LoadModel(14),
+            menuSidebar = new MenuOption(asset.LoadModel(AssetManager.MODEL_SIDEBAR),
                                          Constants.OPTION_SIDEBAR_TEXT_POSITION, asset);
 
             // Set the options
             menuOption = new MenuOption[6];
-            menuOption[0] = new MenuOption(asset.LoadModel(0), 
+            menuOption[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), 
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, 
                                                            "Table 1", true, Constants.MENU_FONT_COLOR), 
                                            Constants.MENU_POSITION[0], asset);
-            menuOption[1] = new MenuOption(asset.LoadModel(0),
+            menuOption[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE,
                                                            "Table 2", true, Constants.MENU_FONT_COLOR),
                                            Constants.MENU_POSITION[1], asset);
-            menuOption[2] = new MenuOption(asset.LoadModel(0),
+            menuOption[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE,
                                                            "Table 3", true, Constants.MENU_FONT_COLOR),
                                            Constants.MENU_POSITION[2], asset);
-            menuOption[3] = new MenuOption(asset.LoadModel(0),
+            menuOption[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE,
                                                            "Table 4", true, Constants.MENU_FONT_COLOR),
                                            Constants.MENU_POSITION[3], asset);
-            menuOption[4] = new MenuOption(asset.LoadModel(0),
+            menuOption[4] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE,
                                                            "Table 5", true, Constants.MENU_FONT_COLOR),
                                            Constants.MENU_POSITION[4], asset);
-            menuOption[5] = new MenuOption(asset.LoadModel(0),
+            menuOption[5] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
                                            text.CreateText(BaseState.defaultFont, 512, 128, Constants.MENU_OPTION_SIZE,
                                                            "Table 6", true, Constants.MENU_FONT_COLOR),
                                            Constants.MENU_POSITION[5], asset);
@@ -97,13 +97,13 @@ namespace BingoParty
             pictures = new TextureModel[8];
             for (int i = 0; i < 8; ++i)
             {
-                names[i] = new MenuOption(asset.LoadModel(0), Constants.TABLE_GAMERTAG_POSITION[i], asset);
-                pictures[i] = new TextureModel(projMatrix, asset.LoadModel(16), null);
+                names[i] = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), Constants.TABLE_GAMERTAG_POSITION[i], asset);
+                pictures[i] = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_GAMERPIC), null);
             }
-            tableSelected = new MenuOption(asset.LoadModel(15),
-                                           asset.LoadTexture(6), Vector3.Zero, asset);
-            tableUnselected = new MenuOption(asset.LoadModel(15),
-                                           asset.LoadTexture(7), Vector3.Zero, asset);
+            tableSelected = new MenuOption(asset.LoadModel(AssetManager.MODEL_TABLE_MENU),
+                                           asset.LoadTexture(AssetManager.TEXTURE_TABLE_SELECTED), Vector3.Zero, asset);
+            tableUnselected = new MenuOption(asset.LoadModel(AssetManager.MODEL_TABLE_MENU),
+                                           asset.LoadTexture(AssetManager.TEXTURE_TABLE_UNSELECTED), Vector3.Zero, asset);
         }
 
         public override void Draw()

@@ -27,7 +27,7 @@ namespace BingoParty {
             player = new VideoPlayer();
             player.IsMuted = true;
             player.Play(logo);
-            menuOption = new MenuOption(asset.LoadModel(7),Constants.INSTRUCTION_POSITION,asset);
+            menuOption = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE),Constants.INSTRUCTION_POSITION,asset);
             menuOption.isKeyed = true;
         }
 

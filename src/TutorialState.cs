@@ -63,26 +63,26 @@ namespace BingoParty
 
 			currentState = 0;
 
-			helpNext = new MenuOption(asset.LoadModel(0), asset.LoadTexture(34), Vector3.Zero, asset);
-			helpNextText = new MenuOption(asset.LoadModel(0), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, " Next", true, Constants.MENU_FONT_COLOR), Vector3.Zero, asset);
-			helpNextButton = new MenuOption(asset.LoadModel(0), asset.LoadTexture(18), Vector3.Zero, asset);
-			helpBorder = new MenuOption(asset.LoadModel(19), asset.LoadTexture(46), Vector3.Zero, asset);
-			helpBorderSmall = new MenuOption(asset.LoadModel(0), asset.LoadTexture(11), Vector3.Zero, asset);
+			helpNext = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_MENU_UNSELECTED), Vector3.Zero, asset);
+			helpNextText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, " Next", true, Constants.MENU_FONT_COLOR), Vector3.Zero, asset);
+			helpNextButton = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_BUTTON_Y), Vector3.Zero, asset);
+			helpBorder = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), asset.LoadTexture(AssetManager.TEXTURE_UNLOCKABLE), Vector3.Zero, asset);
+			helpBorderSmall = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_TITLE_BACKGROUND), Vector3.Zero, asset);
 			helpText = new MenuOption[14];
-			helpText[0] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_1, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[1] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_2, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[2] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_3, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[3] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_4, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[4] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_5, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[5] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_6, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[6] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_7, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[7] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_8, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[8] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_9, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[9] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_10, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[10] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_11, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[11] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_12, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[12] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_13, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
-			helpText[13] = new MenuOption(asset.LoadModel(19), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_14, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[0] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_1, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[1] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_2, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[2] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_3, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[3] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_4, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[4] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_5, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[5] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_6, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[6] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_7, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[7] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_8, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[8] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_9, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[9] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_10, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[10] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_11, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[11] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_12, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[12] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_13, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
+			helpText[13] = new MenuOption(asset.LoadModel(AssetManager.MODEL_UNLOCKABLE), text.CreateTextOutline(defaultTitleFont, 1024, 512, 2.5f, Constants.MENU_TITLE_SIZE, Text.TUTORIAL_14, true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Vector3.Zero, asset);
 
 			helpSize = new bool[]{true, true, false, true, true, false, false, true, false, false, true, true, true, true};
 
@@ -92,7 +92,7 @@ namespace BingoParty
 				textures = new TextureModel[91];
 				for (int i = 0; i < 91; i++)
 				{
-					textures[i] = new TextureModel(projMatrix, asset.LoadModel(1), asset.LoadSpotTexture(i+1, Color.Black));
+					textures[i] = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadSpotTexture(i+1, Color.Black));
 				}
 			}
 
@@ -111,11 +111,11 @@ namespace BingoParty
 			bingo.LoadSettings(ParticleType.BALL, asset.LoadParticleEffect(), asset.LoadParticle(ParticleType.BALL), asset.LoadParticleTexture(ParticleType.BALL));
 
 			// Load the Scoreboard
-			board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix, asset.LoadModel(9), asset.LoadTexture(20)), Constants.BOARD_POSITION, asset);
+			board = new Scoreboard(projMatrix, type, new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_BOARD_75), asset.LoadTexture(AssetManager.TEXTURE_BOARD)), Constants.BOARD_POSITION, asset);
 
 			// Load the cards
 			rand = new Random();
-			Cursor cursor = new Cursor(graphics.GraphicsDevice, projMatrix, new TextureModel(projMatrix, asset.LoadModel(6), asset.LoadTexture(1)));
+			Cursor cursor = new Cursor(graphics.GraphicsDevice, projMatrix, new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_CURSOR), asset.LoadTexture(AssetManager.TEXTURE_CURSOR)));
 			Mark mark = profile.GetCurrentMark();
 			mark.color = Constants.INK_COLOR[(int)profile.GetCurrentInkColor()];
 			int seed = (int)(DateTime.Now.Ticks % 2147482647L) + DateTime.Now.Millisecond;
@@ -134,14 +134,14 @@ namespace BingoParty
 			}
 
 			// Load the last called ball
-			ball = new TextureModel(projMatrix, asset.LoadModel(12), asset.LoadTexture(0));
+			ball = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_BALL), asset.LoadTexture(AssetManager.TEXTURE_BALL));
 
-			calledText = new MenuOption(asset.LoadModel(0), text.CreateText(FontType.WHITE_RABBIT, 512, 128, Constants.MENU_OPTION_SIZE, "Called", true, Constants.MENU_FONT_COLOR), Constants.LAST_CALLED_TEXT_POSITION, asset);
+			calledText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateText(FontType.WHITE_RABBIT, 512, 128, Constants.MENU_OPTION_SIZE, "Called", true, Constants.MENU_FONT_COLOR), Constants.LAST_CALLED_TEXT_POSITION, asset);
 
-			patternBorder = new MenuOption(asset.LoadModel(0), asset.LoadTexture(11), Constants.PATTERN_TEXT_POSITION, asset);
+			patternBorder = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_TITLE_BACKGROUND), Constants.PATTERN_TEXT_POSITION, asset);
 
-			noBingoText = new MenuOption(asset.LoadModel(0), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "No Bingo", true, Color.Red, Color.Black, Vector2.Zero), Constants.BINGO_POSITION, asset);
-			bingoBorder = new MenuOption(asset.LoadModel(0), asset.LoadTexture(11), Constants.BINGO_POSITION, asset);
+			noBingoText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "No Bingo", true, Color.Red, Color.Black, Vector2.Zero), Constants.BINGO_POSITION, asset);
+			bingoBorder = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_TITLE_BACKGROUND), Constants.BINGO_POSITION, asset);
 
 			SetPresence(GamerPresenceMode.PlayingBingo);
 
@@ -202,11 +202,11 @@ namespace BingoParty
 			lastCalled = 0;
 
 			currentPatternType = newType;
-			currentPatternText = new MenuOption(asset.LoadModel(0), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.0f, Constants.MENU_TITLE_SIZE, Extensions.String(currentPatternType), true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.PATTERN_TEXT_POSITION, asset);
+			currentPatternText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.0f, Constants.MENU_TITLE_SIZE, Extensions.String(currentPatternType), true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.PATTERN_TEXT_POSITION, asset);
 			currentPattern = Pattern.GetPattern(type, currentPatternType);
 
 			// create the texture for the current pattern
-			patternTexture = new TextureModel(projMatrix, asset.LoadModel(13), asset.LoadPattern(type, currentPatternType));
+			patternTexture = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_PATTERN), asset.LoadPattern(type, currentPatternType));
 
 			// Start the scoreboard
 			board.NewGame(newSeed);

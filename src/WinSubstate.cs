@@ -20,7 +20,7 @@ namespace BingoParty
 			isActive = false;
 			currentMenu = -1;
 			SetPresence((GamerPresenceMode)51);
-			menuTitle = new MenuOption(asset.LoadModel(0),
+			menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
 			text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f,
 			Constants.MENU_TITLE_SIZE, "Winners", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),
 			Constants.MENU_TITLE_POSITION, asset);
@@ -28,10 +28,10 @@ namespace BingoParty
 
 		protected override void CreateMenu()
 		{
-			background = new MenuOption(asset.LoadModel(7), asset.LoadTexture(35), Constants.INSTRUCTION_POSITION, asset);
+			background = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_INSTRUCTIONS_BACKGROUND), Constants.INSTRUCTION_POSITION, asset);
 			menuOption = new MenuOption[0];
 			noWinner = new MenuOption(
-				asset.LoadModel(0),
+				asset.LoadModel(AssetManager.MODEL_MENU),
 				text.CreateText(defaultFont, 512, 128, Constants.MENU_OPTION_SIZE, "No winners", true,
 						Constants.MENU_FONT_COLOR),
 				Constants.NO_WINNER_POSITION,
@@ -39,7 +39,7 @@ namespace BingoParty
 			names = new MenuOption[31];
 			for (int i = 0; i < 31; i++) {
 				names[i] = new MenuOption(
-					asset.LoadModel(0),
+					asset.LoadModel(AssetManager.MODEL_MENU),
 					Constants.WINNER_GAMERTAG_POSITION[i],
 					asset);
 			}
