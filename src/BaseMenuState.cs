@@ -316,7 +316,7 @@ namespace BingoParty {
         }
 
         public virtual void PopMenu() {
-            SetPresence(GamerPresenceMode.GameplayMenus);
+            SetPresence(GamerPresenceMode.AtMenu);
             parent.Pop();
         }
     }

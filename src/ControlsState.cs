@@ -30,7 +30,7 @@ namespace BingoParty
          showShadows = false;
 
          // Set presence
-         SetPresence( (GamerPresenceMode)21 );
+         SetPresence(GamerPresenceMode.TutorialMode);
       }
 
       #endregion // Initialization

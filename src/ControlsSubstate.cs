@@ -32,7 +32,7 @@ namespace BingoParty
 
 			parentState = newParentState;
 
-			SetPresence(GamerPresenceMode.AboutToPlayBingo);
+			SetPresence(GamerPresenceMode.TutorialMode);
 		}
 
 		protected override void CreateMenu()

@@ -53,7 +53,7 @@ namespace BingoParty
                     Array.Resize<Texture2D>(ref menuSidebar.texture, 4);
                 }
             }
-            SetPresence(GamerPresenceMode.SettingUpMatch);
+            SetPresence(GamerPresenceMode.AtMenu);
         }
 
         protected override void CreateMenu()

@@ -16,7 +16,7 @@ namespace BingoParty
 		{
 			session = newSession;
 			
-			SetPresence((GamerPresenceMode)46);
+			SetPresence(GamerPresenceMode.AtMenu);
 		}
 
 		protected override void CreateMenu()

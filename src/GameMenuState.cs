@@ -39,7 +39,7 @@ namespace BingoParty
          }
 
          // Set presence
-         SetPresence((GamerPresenceMode)46);
+         SetPresence(GamerPresenceMode.AtMenu);
       }
 
       #endregion // Initialization

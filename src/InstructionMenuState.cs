@@ -10,7 +10,7 @@ namespace BingoParty
         public InstructionMenuState(StateManager newParent)
             : base(newParent)
         {
-            SetPresence(GamerPresenceMode.OnInstructionsScreen);
+            SetPresence(GamerPresenceMode.TutorialMode);
         }
 
         protected override void CreateMenu()

@@ -19,7 +19,7 @@ namespace BingoParty
             showSidebar = false;
             showLogo = true;
 
-            SetPresence(GamerPresenceMode.AtMainMenu);
+            SetPresence(GamerPresenceMode.AtMenu);
         }
 
         protected override void CreateMenu()

@@ -17,7 +17,7 @@ namespace BingoParty
         {
 #if SERVER || LIVE
             // Set rich presence
-            this.SetPresence(GamerPresenceMode.PartyServer);
+            this.SetPresence(GamerPresenceMode.AtMenu);
 #endif
         }
 

@@ -15,7 +15,7 @@ namespace BingoParty
         public OptionMenuState(StateManager newParent)
             : base(newParent)
         {
-            SetPresence(GamerPresenceMode.OnOptionScreen);
+            SetPresence(GamerPresenceMode.ConfiguringSettings);
             currentTable = profile.GetCurrentTable();
         }
 

@@ -26,7 +26,7 @@ namespace BingoParty
 			
 			parentState = newParentState;
 			
-			SetPresence((GamerPresenceMode)51);
+			SetPresence(GamerPresenceMode.ConfiguringSettings);
 			currentTable = profile.GetCurrentTable();
 		}
 

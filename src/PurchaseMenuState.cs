@@ -23,7 +23,7 @@ namespace BingoParty
             player = newPlayer;
             invite = invited;
             gamer = newGamer;
-            SetPresence(GamerPresenceMode.OnPurchaseMenu);
+            SetPresence(GamerPresenceMode.InGameStore);
         }
 
         protected override void CreateMenu()

@@ -26,7 +26,7 @@ namespace BingoParty
 
             fadeIn = true;
 
-            SetPresence(GamerPresenceMode.SelectFile);
+            SetPresence(GamerPresenceMode.StartingGame);
 
             logo = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_TITLE), Constants.INSTRUCTION_POSITION, asset);
             title = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "Press Start", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.PRESS_START_POSITION, asset);

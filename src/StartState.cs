@@ -18,7 +18,7 @@ namespace BingoParty
             projMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(Constants.FIELD_OF_VIEW), parent.Game.GraphicsDevice.Viewport.AspectRatio, Constants.MIN_VIEWING_DEPTH, Constants.MAX_VIEWING_DEPTH);
             timer = new Stopwatch();
             timer.Start();
-            SetPresence(GamerPresenceMode.AtStartScreen);
+            SetPresence(GamerPresenceMode.StartingGame);
         }
 
         public override void Draw()

@@ -21,7 +21,7 @@ namespace BingoParty {
             showSidebar = false;
             showShadows = false;
 
-            SetPresence(GamerPresenceMode.GameplayModeSelect);
+            SetPresence(GamerPresenceMode.AtMenu);
         }
 
         protected override void CreateMenu() {

@@ -44,7 +44,7 @@ namespace BingoParty
          showShadows = false;
 
          // Set presence
-         SetPresence((GamerPresenceMode)51);
+         SetPresence(GamerPresenceMode.ConfiguringSettings);
       }
 
       protected override void CreateMenu()

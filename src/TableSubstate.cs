@@ -43,7 +43,7 @@ namespace BingoParty
 
 #if SERVER || LIVE
             // Set rich presence
-            this.SetPresence(GamerPresenceMode.Operating);
+            this.SetPresence(GamerPresenceMode.AtMenu);
 #endif
 
             // Set the title

@@ -20,7 +20,7 @@ namespace BingoParty {
             timer = new Stopwatch();
             timer.Start();
 
-            SetPresence(GamerPresenceMode.GameplayTitleScreen);
+            SetPresence(GamerPresenceMode.StartingGame);
 
             menuOption = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_LOGO), Constants.INSTRUCTION_POSITION, asset);
         }

@@ -22,7 +22,7 @@ namespace BingoParty {
             timer = new Stopwatch();
             timer.Start();
 
-            SetPresence((GamerPresenceMode)47);
+            SetPresence(GamerPresenceMode.StartingGame);
             logo = asset.LoadVideo();
             player = new VideoPlayer();
             player.IsMuted = true;

@@ -143,7 +143,7 @@ namespace BingoParty
 			noBingoText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f, Constants.MENU_TITLE_SIZE, "No Bingo", true, Color.Red, Color.Black, Vector2.Zero), Constants.BINGO_POSITION, asset);
 			bingoBorder = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), asset.LoadTexture(AssetManager.TEXTURE_TITLE_BACKGROUND), Constants.BINGO_POSITION, asset);
 
-			SetPresence(GamerPresenceMode.PlayingBingo);
+			SetPresence(GamerPresenceMode.TutorialMode);
 
 			// Set the frame type
 			frameType = frame.GetParticleType();

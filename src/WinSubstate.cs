@@ -19,7 +19,7 @@ namespace BingoParty
 			parentState = newParentState;
 			isActive = false;
 			currentMenu = -1;
-			SetPresence((GamerPresenceMode)51);
+			SetPresence(GamerPresenceMode.ConfiguringSettings);
 			menuTitle = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU),
 			text.CreateTextOutline(defaultTitleFont, 512, 128, 2.5f,
 			Constants.MENU_TITLE_SIZE, "Winners", true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero),

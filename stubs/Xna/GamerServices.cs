@@ -394,34 +394,18 @@ namespace Microsoft.Xna.Framework.GamerServices
     }
 
     /// <summary>
-    /// The presence modes the game names or casts to. The casts (21, 46, 47, 51) and SinglePlayer keep XNA's
-    /// numbers; Multiplayer and LookingForGames have numbers of this stand-in's own; the game's own names
-    /// (not XNA's) follow from 100.
+    /// The presence modes the game sets. Presence is only written here, so the numbers are this stand-in's own.
     /// </summary>
     public enum GamerPresenceMode
     {
-        SinglePlayer = 1,
-        Multiplayer = 2,
-        LookingForGames = 3,
-        TutorialMode = 21,
-        AtMenu = 46,
-        StartingGame = 47,
-        ConfiguringSettings = 51,
-
-        AboutToPlayBingo = 100,
-        AtMainMenu,
-        AtStartScreen,
-        GameplayMenus,
-        GameplayModeSelect,
-        GameplayTitleScreen,
-        OnInstructionsScreen,
-        OnOptionScreen,
-        OnPurchaseMenu,
-        Operating,
-        PartyServer,
-        PlayingBingo,
-        SelectFile,
-        SettingUpMatch,
+        SinglePlayer,
+        Multiplayer,
+        LookingForGames,
+        TutorialMode,
+        AtMenu,
+        StartingGame,
+        ConfiguringSettings,
+        InGameStore,
     }
 
     /// <summary>Everything is allowed here.</summary>
