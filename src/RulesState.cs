@@ -6,6 +6,7 @@
  * inherited menu and then lays the rules text over its backdrop with alpha blending.
  */
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
@@ -29,10 +30,8 @@ namespace BingoParty
             currentMenu = -1;
             showSidebar = false;
             showShadows = false;
-            
-            // The presence mode is passed as an integer cast to GamerPresenceMode, not as a named
-            // member.
-            SetPresence((Microsoft.Xna.Framework.GamerServices.GamerPresenceMode)21);
+
+            SetPresence(GamerPresenceMode.TutorialMode);
         }
 
         protected override void CreateMenu()
