@@ -202,14 +202,14 @@ namespace BingoParty
         }
         protected override void DrawRotatingMenu()
         {
-            Matrix unitMatrix;
+            Matrix rotateTransform;
             if (!rotateOut)
             {
-                unitMatrix = Matrix.CreateRotationX(MathHelper.PiOver2 - MathHelper.ToRadians((menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 90.0f));
+                rotateTransform = Matrix.CreateRotationX(MathHelper.PiOver2 - MathHelper.ToRadians((menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 90.0f));
             }
             else
             {
-                unitMatrix = Matrix.CreateRotationX(0.0f - MathHelper.ToRadians((menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 120.0f));
+                rotateTransform = Matrix.CreateRotationX(0.0f - MathHelper.ToRadians((menuTimer.ElapsedMilliseconds / Constants.MENU_TRANSITION_TIMER) * 120.0f));
             }
 
             for (int x = minMenu; x <= maxMenu; x++)
@@ -218,14 +218,14 @@ namespace BingoParty
                 {
                     if (x == currentMenu)
                     {
-                        selected.Draw(unitMatrix, viewMatrix, projMatrix, menuOption[x - minMenu].position, 1.0f);
+                        selected.Draw(rotateTransform, viewMatrix, projMatrix, menuOption[x - minMenu].position, 1.0f);
 
-                        menuOption[x - minMenu].Draw(unitMatrix, viewMatrix, projMatrix, false, true);
+                        menuOption[x - minMenu].Draw(rotateTransform, viewMatrix, projMatrix, false, true);
                     }
                     else
                     {
-                        unselected.Draw(unitMatrix, viewMatrix, projMatrix, menuOption[x - minMenu].position, 1.0f);
-                        menuOption[x - minMenu].Draw(unitMatrix, viewMatrix, projMatrix, false, false);
+                        unselected.Draw(rotateTransform, viewMatrix, projMatrix, menuOption[x - minMenu].position, 1.0f);
+                        menuOption[x - minMenu].Draw(rotateTransform, viewMatrix, projMatrix, false, false);
                     }
                 }
             }
@@ -236,7 +236,7 @@ namespace BingoParty
                 {
                     if (menuOption[x].Texture == null)
                     {
-                        unselected.Draw(unitMatrix, viewMatrix, projMatrix, Constants.MENU_POSITION[x], 0.5f);
+                        unselected.Draw(rotateTransform, viewMatrix, projMatrix, Constants.MENU_POSITION[x], 0.5f);
                     }
                 }
             }
@@ -457,10 +457,10 @@ namespace BingoParty
             {
                 if (sessionType == NetworkSessionType.PlayerMatch)
                 {
-                    List<SignedInGamer> player = new List<SignedInGamer>(1);
-                    player.Add(profile.CurrentPlayer());
+                    List<SignedInGamer> signInGamers = new List<SignedInGamer>(1);
+                    signInGamers.Add(profile.CurrentPlayer());
 
-                    NetworkSession.BeginFind(NetworkSessionType.PlayerMatch, player, null, new AsyncCallback(FinishRetrieve), null);
+                    NetworkSession.BeginFind(NetworkSessionType.PlayerMatch, signInGamers, null, new AsyncCallback(FinishRetrieve), null);
                 }
                 else
                 {

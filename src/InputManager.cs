@@ -120,29 +120,29 @@ namespace BingoParty
 
         public int ConnectedControllers()
         {
-            int temp = 0;
+            int count = 0;
 
             if (currentPadState1.IsConnected)
             {
-                temp++;
+                count++;
             }
 
             if (currentPadState2.IsConnected)
             {
-                temp++;
+                count++;
             }
 
             if (currentPadState3.IsConnected)
             {
-                temp++;
+                count++;
             }
 
             if (currentPadState4.IsConnected)
             {
-                temp++;
+                count++;
             }
 
-            return temp;
+            return count;
         }
     }
 }

@@ -72,53 +72,53 @@ namespace BingoParty
 			// Setup mark selection.
 			marks = profile.GetUnlockedMarks();
 
-			Texture2D[] tempOption1 = new Texture2D[marks.Count];
-			for (int i = 0; i < tempOption1.Length; i++)
+			Texture2D[] markStrings = new Texture2D[marks.Count];
+			for (int i = 0; i < markStrings.Length; i++)
 			{
-                tempOption1[i] = text.CreateText(defaultFont, 
+                markStrings[i] = text.CreateText(defaultFont, 
 												512, 128, 
 												Constants.MENU_OPTION_SIZE, "< " + ((MarkType)i).String() + " >", true, Constants.MENU_FONT_COLOR);
 			}
-			menuOption[0].texture = tempOption1;
+			menuOption[0].texture = markStrings;
 			menuOption[0].SetSelected((int)profile.GetCurrentMark().type);
 
 			// Setup ink color selection.
 			List<InkColor> inkColors = profile.GetUnlockedInkColors();
 
-			Texture2D[] tempOption2 = new Texture2D[inkColors.Count];
-			for (int i = 0; i < tempOption2.Length; i++)
+			Texture2D[] colorStrings = new Texture2D[inkColors.Count];
+			for (int i = 0; i < colorStrings.Length; i++)
 			{
-				tempOption2[i] = text.CreateText(defaultFont, 
+				colorStrings[i] = text.CreateText(defaultFont, 
 												512, 128, 
 												Constants.MENU_OPTION_SIZE, "< " + inkColors[i].String() + " >", true, Constants.MENU_FONT_COLOR);
 			}
-			menuOption[1].texture = tempOption2;
+			menuOption[1].texture = colorStrings;
 			menuOption[1].SetSelected((int)profile.GetCurrentInkColor());
 
 			// Setup table selection.
 			List<Table> tables = profile.GetUnlockedTables();
 			
-			Texture2D[] tempOption3 = new Texture2D[tables.Count];
-			for (int i = 0; i < tempOption3.Length; i++)
+			Texture2D[] tableStrings = new Texture2D[tables.Count];
+			for (int i = 0; i < tableStrings.Length; i++)
 			{
-				tempOption3[i] = text.CreateText(defaultFont, 
+				tableStrings[i] = text.CreateText(defaultFont, 
 												512, 128, 
 												Constants.MENU_OPTION_SIZE, "< " + tables[i].String() + " >", true, Constants.MENU_FONT_COLOR);
 			}
-			menuOption[2].texture = tempOption3;
+			menuOption[2].texture = tableStrings;
 			menuOption[2].SetSelected((int)profile.GetCurrentTable());
 			
 			// Setup frame selection.
 			List<ParticleType> frames = profile.GetUnlockedFrames();
 			
-			Texture2D[] tempOption4 = new Texture2D[frames.Count];
-			for (int i = 0; i < tempOption4.Length; i++)
+			Texture2D[] particleStrings = new Texture2D[frames.Count];
+			for (int i = 0; i < particleStrings.Length; i++)
 			{
-				tempOption4[i] = text.CreateText(defaultFont, 
+				particleStrings[i] = text.CreateText(defaultFont, 
 												512, 128, 
 												Constants.MENU_OPTION_SIZE, "< " + frames[i].String() + " >", true, Constants.MENU_FONT_COLOR);
 			}
-			menuOption[3].texture = tempOption4;
+			menuOption[3].texture = particleStrings;
 			menuOption[3].SetSelected((int)profile.GetCurrentFrame());
         }
 		

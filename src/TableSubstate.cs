@@ -205,8 +205,8 @@ namespace BingoParty
                     {
                         gamer.BeginGetProfile(result =>
                         {
-                            GamerProfile profile = ((Gamer)result.AsyncState).EndGetProfile(result);
-                            pictures[index].texture = profile.GamerPicture;
+                            GamerProfile gamerProfile = ((Gamer)result.AsyncState).EndGetProfile(result);
+                            pictures[index].texture = gamerProfile.GamerPicture;
                         }, gamer);
                     }
                     catch (InvalidOperationException) { }

@@ -11,7 +11,7 @@ namespace BingoParty {
     public class TitleState : BaseState {
         private Stopwatch timer;
         private int fadeState;
-        private MenuOption menuOption;
+        private MenuOption logo;
 
         public TitleState(StateManager newParent)
             : base(newParent) {
@@ -22,7 +22,7 @@ namespace BingoParty {
 
             SetPresence(GamerPresenceMode.StartingGame);
 
-            menuOption = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_LOGO), Constants.INSTRUCTION_POSITION, asset);
+            logo = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE), asset.LoadTexture(AssetManager.TEXTURE_LOGO), Constants.INSTRUCTION_POSITION, asset);
         }
 
         public override void Draw() {
@@ -45,16 +45,16 @@ namespace BingoParty {
             switch (fadeState) {
                 case 0:
                     // Fade in
-                    menuOption.Draw(viewMatrix, projMatrix, false, timer.ElapsedMilliseconds / 1000.0f);
+                    logo.Draw(viewMatrix, projMatrix, false, timer.ElapsedMilliseconds / 1000.0f);
                     break;
                 case 2:
                     // Fade out
-                    menuOption.Draw(viewMatrix, projMatrix, false, 1.0f - timer.ElapsedMilliseconds / 1000.0f);
+                    logo.Draw(viewMatrix, projMatrix, false, 1.0f - timer.ElapsedMilliseconds / 1000.0f);
                     break;
                 case 1:
                 default:
                     // Pause
-                    menuOption.Draw(viewMatrix, projMatrix, false, 1.0f);
+                    logo.Draw(viewMatrix, projMatrix, false, 1.0f);
                     break;
             }
 

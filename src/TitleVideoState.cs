@@ -9,7 +9,7 @@ namespace BingoParty {
     public class TitleVideoState : BaseState {
 
         private Stopwatch timer;
-        private MenuOption menuOption;
+        private MenuOption videoScreen;
         private Video logo;
         private VideoPlayer player;
         private bool stopped;
@@ -27,8 +27,8 @@ namespace BingoParty {
             player = new VideoPlayer();
             player.IsMuted = true;
             player.Play(logo);
-            menuOption = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE),Constants.INSTRUCTION_POSITION,asset);
-            menuOption.isKeyed = true;
+            videoScreen = new MenuOption(asset.LoadModel(AssetManager.MODEL_TITLE),Constants.INSTRUCTION_POSITION,asset);
+            videoScreen.isKeyed = true;
         }
 
         public override void Draw() {
@@ -41,9 +41,9 @@ namespace BingoParty {
             graphics.GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
             graphics.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
 
-            menuOption.Texture = player.GetTexture();
+            videoScreen.Texture = player.GetTexture();
             if (!stopped || player.PlayPosition.TotalMilliseconds > 100) {
-                menuOption.Draw(viewMatrix, projMatrix, false, 1.0f);
+                videoScreen.Draw(viewMatrix, projMatrix, false, 1.0f);
                 stopped = false;
             }
 
