@@ -62,7 +62,7 @@ namespace BingoParty
                 textures = new TextureModel[90];
                 for (int i = 0; i < 90; i++)
                 {
-                    textures[i] = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadSpotTexture(i+1, Microsoft.Xna.Framework.Graphics.Color.Black));
+                    textures[i] = new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_SPOT), asset.LoadSpotTexture(i+1, Color.Black));
                 }
             }
 
@@ -410,7 +410,7 @@ namespace BingoParty
 
             Random rand = new Random(seed);
             int offset = 0;
-            int col = 0;
+            int row = 0;
 
             int[] rowCount = new int[height];
             for (i = 0; i < height; i++)
@@ -424,15 +424,15 @@ namespace BingoParty
                 offset = i * height;
                 for (j = 0; j < 10; j++)
                 {
-                    col = (byte)rand.Next(0, 17);
-                    while (spots[col + offset] != 0)
+                    row = rand.Next(0, 17);
+                    while (spots[row + offset] != 0)
                     {
-                        col++;
-                        if (col > 17)
-                            col = 0;
+                        row++;
+                        if (row > 17)
+                            row = 0;
                     }
-                    rowCount[col]++;
-                    spots[col + offset] = (byte)((i * 10) + j + 1);
+                    rowCount[row]++;
+                    spots[row + offset] = (byte)((i * 10) + j + 1);
                 }
             }
             int[] rowIndex = new int[height];

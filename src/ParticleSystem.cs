@@ -70,7 +70,8 @@ namespace BingoParty
         // was constructed. This is used to drive the animation mode shader effect.
         float currentTime;
 
-        // Counter for generating new particles.
+        // Counts Draw calls; retired particles are stamped with it so that FreeRetiredParticles
+        // can tell when the GPU is done with them.
         int drawCounter;
         /// <summary>
         /// The bytes per vertex. The four fields written in AddParticle (Vector3, Vector3, Color,
@@ -97,7 +98,6 @@ namespace BingoParty
         /// </summary>
         public void LoadSettings(ParticleType type, Effect effect, ParticleSettings settings, Texture2D texture)
         {
-            // Clone the effect.
             this.type = type;
             // Each system gets its own copy of the effect, so that the constants set below belong
             // to this system alone.
@@ -528,6 +528,8 @@ namespace BingoParty
 
             // Choose four random control values. These will be used by the vertex
             // shader to give each particle a different size, rotation, and color.
+            // Random.Next(255) yields 0 to 254, so each of the four control bytes never reaches
+            // 255.
             Color randomValues = new Color((byte)random.Next(255),
                                            (byte)random.Next(255),
                                            (byte)random.Next(255),
@@ -535,8 +537,6 @@ namespace BingoParty
 
             // Fill in the particle vertex structure.
             particles[firstFreeParticle].Position = position;
-            // Random.Next(255) yields 0 to 254, so each of the four control bytes never reaches
-            // 255.
             particles[firstFreeParticle].Velocity = velocity;
             particles[firstFreeParticle].Random = randomValues;
             // The spawn time is taken from currentTime. RetireActiveParticles later compares it
@@ -562,10 +562,10 @@ namespace BingoParty
             // The angle is uniform over 0 to 2π. For example, an angle of π/2 gives (0, 0, 5).
             double angle = random.NextDouble() * Math.PI * 2;
             float x = (float)Math.Cos(angle);
-            float y = (float)Math.Sin(angle);
+            float z = (float)Math.Sin(angle);
 
             // Y is always 0, so the ring lies flat in the XZ plane.
-            return new Vector3(x * 5,0, y * 5 + 0);
+            return new Vector3(x * 5, 0, z * 5);
         }
 
         /// <summary>

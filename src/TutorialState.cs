@@ -118,7 +118,7 @@ namespace BingoParty
 			Cursor cursor = new Cursor(graphics.GraphicsDevice, projMatrix, new TextureModel(projMatrix, asset.LoadModel(AssetManager.MODEL_CURSOR), asset.LoadTexture(AssetManager.TEXTURE_CURSOR)));
 			Mark mark = profile.GetCurrentMark();
 			mark.color = Constants.INK_COLOR[(int)profile.GetCurrentInkColor()];
-			int seed = (int)(DateTime.Now.Ticks % 2147482647L) + DateTime.Now.Millisecond;
+			int seed = (int)(DateTime.Now.Ticks % (Int32.MaxValue - 1000)) + DateTime.Now.Millisecond;
 			if (type == CardType.BALLS_90)
 			{
 				card = new Card[1];
@@ -182,7 +182,7 @@ namespace BingoParty
 		// ****************************************
 		void NewCards()
 		{
-			int seed = (int)(DateTime.Now.Ticks % 2147482647L) + DateTime.Now.Millisecond;
+			int seed = (int)(DateTime.Now.Ticks % (Int32.MaxValue - 1000)) + DateTime.Now.Millisecond;
 			for (int i = 0; i < card.Length; i++)
 			{
 				card[i].ResetCard(seed + i);
@@ -202,7 +202,7 @@ namespace BingoParty
 			lastCalled = 0;
 
 			currentPatternType = newType;
-			currentPatternText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.0f, Constants.MENU_TITLE_SIZE, Extensions.String(currentPatternType), true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.PATTERN_TEXT_POSITION, asset);
+			currentPatternText = new MenuOption(asset.LoadModel(AssetManager.MODEL_MENU), text.CreateTextOutline(defaultTitleFont, 512, 128, 2.0f, Constants.MENU_TITLE_SIZE, currentPatternType.String(), true, Constants.TITLE_FONT_COLOR, Color.Black, Vector2.Zero), Constants.PATTERN_TEXT_POSITION, asset);
 			currentPattern = Pattern.GetPattern(type, currentPatternType);
 
 			// create the texture for the current pattern
@@ -225,7 +225,7 @@ namespace BingoParty
 		void NewGameHost()
 		{
 			currentPatternType = PatternType.ANY_LINE;
-			NewGameClient(currentPatternType, (int)(DateTime.Now.Ticks % 2147482647L) + DateTime.Now.Millisecond);
+			NewGameClient(currentPatternType, (int)(DateTime.Now.Ticks % (Int32.MaxValue - 1000)) + DateTime.Now.Millisecond);
 		}
 
 
