@@ -446,20 +446,20 @@ namespace BingoParty
 
         public static int[] TIMER_LENGTH = new int[]
         {
-            5000, //force unlock
-            5000, //player mode tutorial
-            5000, //bingo mode tutorial
-            5000, //spectate mode tutorial
+            5000, //game end
+            5000, //stopped
+            5000, //bingo
+            5000, //no bingo
         };
         public static int UNLOCKABLE_TIMER = 3000;
         public static int END_GAME_TIMER = 10000;
         public static float MENU_TRANSITION_TIMER = 250;
         public static int[] VOICE_NUMBER_TIMER = new int[]
         {
-            500,  //round number
-            1000, //game speed 
-            1000, //call mode
-            1000, //pattern
+            500,  //male caller
+            1000, //female caller
+            1000, //robot caller
+            1000, //no caller
         };
         public static int ZOOM_TIMER = 4000;
     }

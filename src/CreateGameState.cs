@@ -274,7 +274,7 @@ namespace BingoParty
                         Constants.MENU_FONT_COLOR)},//Text color.
                 Constants.MENU_POSITION[3],
                 asset);
-            //AI Cerebrum menu
+            //Pattern list menu
             menuOption[4] = new MenuOption(
                 asset.LoadModel(AssetManager.MODEL_MENU),
                 new Texture2D[]{
@@ -346,9 +346,9 @@ namespace BingoParty
                 prop[6] = randomPreview.Next(0, Parlor.TYPE_COUNT);//Preview type
                 prop[7] = randomPreview.Next(0, Parlor.NAME_COUNT);//Preview name
                 if (cardType == CardType.BALLS_75)
-                    prop[4] = menuOption[4].Selected();//Cerebrum
+                    prop[4] = menuOption[4].Selected();//Pattern list
                 else
-                    prop[4] = (int)PatternList.NONE;//Set Cerebrum to none
+                    prop[4] = (int)PatternList.NONE;//No pattern list
                 //Create network session
                 NetworkSession session;
                 List<SignedInGamer> signInGamers = new List<SignedInGamer>(1);
